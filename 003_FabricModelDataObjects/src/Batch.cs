@@ -1,0 +1,10 @@
+namespace Fabric.Model.DataObjects
+{
+    /// <summary>
+    /// This class has no members, so it carries no data.
+    /// </summary>
+    public class Batch
+    {
+
+    }
+}

@@ -1,0 +1,8 @@
+namespace Fabric.Services
+{
+	public enum DevicePlatform
+	{
+		iOS,
+		Android
+	}
+}

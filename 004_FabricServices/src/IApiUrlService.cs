@@ -1,0 +1,11 @@
+using System;
+
+namespace Fabric.Services
+{
+    public interface IApiUrlService
+    {
+        Uri ResolveUrl ();
+
+        Uri ResolveIdentityServiceUrl ();
+    }
+}

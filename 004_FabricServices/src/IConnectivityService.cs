@@ -1,0 +1,7 @@
+namespace Fabric.Services
+{
+    public interface IConnectivityService
+    {
+        bool HasConnectivity { get; }
+    }
+}

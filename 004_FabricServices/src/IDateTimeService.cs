@@ -1,0 +1,9 @@
+using System;
+
+namespace Fabric.Services
+{
+    public interface IDateTimeService
+    {
+        DateTime Now { get; }
+    }
+}

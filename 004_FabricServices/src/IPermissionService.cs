@@ -1,0 +1,7 @@
+namespace Fabric.Services
+{
+    public interface IPermissionService
+    {
+        bool HasPermission(Permission permission);
+    }
+}

@@ -1,0 +1,9 @@
+namespace Fabric.Services
+{
+    public interface ISessionService
+    {
+        bool HasCurrentSession { get; }
+
+        ISession CurrentSession { get; }
+    }
+}
