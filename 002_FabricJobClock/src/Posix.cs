@@ -28,7 +28,7 @@ namespace Fabric.JobClock
         /// Convert.ToUInt32 rounds fractional seconds and throws for dates before 1970 or beyond
         /// the uint range.
         /// </summary>
-        public static uint ToPOSIX(DateTime dateTime)
+        public static uint ToPOSIX(this DateTime dateTime)
         {
             return Convert.ToUInt32((dateTime - new DateTime(1970, 1, 1)).TotalSeconds);
         }

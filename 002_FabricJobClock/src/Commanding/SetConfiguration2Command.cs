@@ -1,4 +1,3 @@
-using Fabric.BluetoothLE;
 
 namespace Fabric.JobClock.Commanding
 {
