@@ -203,8 +203,8 @@ namespace Fabric.Services.Data.Approval
 
         /// <summary>
         /// Each known flag present adds one error, in ascending flag order, and is cleared from a
-        /// working copy. Any bits left over add a single General error. Example: 35 (32 + 2 + 1)
-        /// gives NoStartTime, NoStopTime, General. Zero gives an empty list.
+        /// working copy. Any bits left over add a single Unknown error. Example: 35 (32 + 2 + 1)
+        /// gives MissingStartTime, MissingStopTime, Unknown. Zero gives an empty list.
         /// </summary>
         public static IList<TimeRecordError> FromBits(int bits)
         {
@@ -221,18 +221,18 @@ namespace Fabric.Services.Data.Approval
                     switch (def)
                     {
                         case BitDefinition.None: break;
-                        case BitDefinition.MissingStartTime: result.Add(TimeRecordError.NoStartTime); break;
-                        case BitDefinition.MissingStopTime: result.Add(TimeRecordError.NoStopTime); break;
-                        case BitDefinition.MissingLocation: result.Add(TimeRecordError.NoLocation); break;
-                        case BitDefinition.MissingCostCode: result.Add(TimeRecordError.NoCostCode); break;
-                        case BitDefinition.OverlappingTime: result.Add(TimeRecordError.Overlap); break;
+                        case BitDefinition.MissingStartTime: result.Add(TimeRecordError.MissingStartTime); break;
+                        case BitDefinition.MissingStopTime: result.Add(TimeRecordError.MissingStopTime); break;
+                        case BitDefinition.MissingLocation: result.Add(TimeRecordError.MissingLocation); break;
+                        case BitDefinition.MissingCostCode: result.Add(TimeRecordError.MissingCostCode); break;
+                        case BitDefinition.OverlappingTime: result.Add(TimeRecordError.OverlappingTime); break;
                     }
                 }
             }
             
             if (value != 0)
             {
-                result.Add(TimeRecordError.General);
+                result.Add(TimeRecordError.Unknown);
             }
 
             return result;

@@ -55,7 +55,9 @@ namespace Fabric.Services.Data.Cache
 
         public int? GetInt(Guid userId, string key)
         {
-            return Get(userId, key) as int?;
+            // Stored as JSON, an int comes back as a long.
+            var value = Get(userId, key);
+            return value == null ? (int?)null : Convert.ToInt32(value);
         }
 
         public bool? GetBool(Guid userId, string key)
@@ -70,9 +72,9 @@ namespace Fabric.Services.Data.Cache
 
         public IEnumerable<Guid> GetGuids(Guid userId, string key)
         {
-            // Guids are read back as strings and parsed here. Guid.Parse throws on a non-string or
+            // Guids are read back from JSON as text values and parsed here. Guid.Parse throws on a
             // malformed entry.
-            return (Get(userId, key) as IEnumerable<object>)?.Select(s => Guid.Parse((string)s));
+            return (Get(userId, key) as IEnumerable<object>)?.Select(s => Guid.Parse(s.ToString()));
         }
 
         /// <summary>

@@ -1,7 +1,6 @@
 using Fabric.Model.DataObjects;
 using Fabric.Services.Data.Employee.Dto;
 using Fabric.Services.Data.EmployeeState;
-using Fabric.Services.Authentication;
 using Fabric.Services.Interfaces;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Serialization;

@@ -23,13 +23,10 @@ namespace Fabric.Services.Data.EmployeeState
             {
                 // These settings apply only to this client; property names are written in
                 // camelCase.
-                var settings = new RefitSettings
+                var settings = new RefitSettings(new NewtonsoftJsonContentSerializer(new JsonSerializerSettings
                 {
-                    JsonSerializerSettings = new JsonSerializerSettings
-                    {
-                        ContractResolver = new CamelCasePropertyNamesContractResolver(),
-                    },
-                };
+                    ContractResolver = new CamelCasePropertyNamesContractResolver(),
+                }));
                 var apiClient = new HttpClient(new HttpLoggingHandler()) { BaseAddress = _apiUrlService.ResolveUrl() };
                 // The "s" format drops fractional seconds and any offset, so latestDateTime is
                 // sent without time-zone information whatever its Kind.

@@ -47,7 +47,7 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 			// disposed.
 			using (var db = new LiteDatabase(DatabasePath))
 			{
-				db.Shrink();
+				db.Rebuild();
 			}
 		}
 	}
@@ -97,7 +97,7 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 			// However, it throws the exception *only if* you have JobClockLists that are not null.
 			using (var db = new LiteDatabase(DatabasePath))
 			{
-				db.Shrink();
+				db.Rebuild();
 			}
 		}
 	}

@@ -18,9 +18,9 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 	/// <summary>
 	/// These flags are cached statically, so a log level changed after startup is not picked up.
 	/// </summary>
-	static readonly bool IsDebugEnabled = ((IAllocationFreeLogger)LogHost.Default).IsDebugEnabled;
-	static readonly bool IsInfoEnabled = ((IAllocationFreeLogger)LogHost.Default).IsInfoEnabled;
-	static readonly bool IsErrorEnabled = ((IAllocationFreeLogger)LogHost.Default).IsErrorEnabled;
+	static readonly bool IsDebugEnabled = LogHost.Default.Level <= LogLevel.Debug;
+	static readonly bool IsInfoEnabled = LogHost.Default.Level <= LogLevel.Info;
+	static readonly bool IsErrorEnabled = LogHost.Default.Level <= LogLevel.Error;
 
 	private const string LogTag = "JLDP";
 
@@ -106,7 +106,9 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 		// if we select more than one we're going to have to return something other than a Fabric.Model.DataObjects.JobClock or wrap
 		// it in some other object, tuple, etc.
 
-		return (record => record.Serial.StartsWith(serial1, StringComparison.Ordinal) || record.Serial.StartsWith(serial2, StringComparison.Ordinal));
+		// sqlite-net would bind a StringComparison argument as a query parameter, so the prefixes
+		// are matched with its plain StartsWith (LIKE).
+		return (record => record.Serial.StartsWith(serial1) || record.Serial.StartsWith(serial2));
 	}
 
 	private static System.Linq.Expressions.Expression<Func<JobClockRecord, bool>> ToExpression(string serial1,

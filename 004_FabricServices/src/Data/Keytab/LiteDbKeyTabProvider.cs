@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Fabric.Extensions;
 using Fabric.Model.DataObjects;
-using Fabric.Services.Data.Company;
 using Fabric.Services.Keytab;
 using LiteDB;
 using Splat;
@@ -47,7 +46,7 @@ namespace Fabric.Services.Data.Keytab
                 LogHost.Default.Error(iex, "Paging error Set");
                 using (var db = new LiteDatabase(DatabasePath))
                 {
-                    db.Shrink();
+                    db.Rebuild();
                 }
             }
         }
@@ -77,7 +76,7 @@ namespace Fabric.Services.Data.Keytab
                 LogHost.Default.Error(iex, "Paging error Update");
                 using (var db = new LiteDatabase(DatabasePath))
                 {
-                    db.Shrink();
+                    db.Rebuild();
                 }
             }
         }

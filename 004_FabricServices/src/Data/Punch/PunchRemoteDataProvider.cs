@@ -20,7 +20,7 @@ namespace Fabric.Services.Data.Punch
         /// Sends every entry of the request as punches in one authorized call and returns an empty
         /// Batch whether or not a call was made.
         /// </summary>
-        public Task<Model.DataObjects.Batch> Batch(BatchRequest request)
+        public Task<Model.DataObjects.Batch> Batch(Model.DataObjects.BatchRequest request)
         {
             return WithAuthorization(
                 new ExecuteRequest<Model.DataObjects.Batch>(

@@ -61,7 +61,7 @@ namespace Fabric.Services.Data.Schedule
                     Id = x.shiftId,
                     FromDate = x.fromDate.DateTime,
                     ToDate = x.toDate.DateTime,
-                    CostCode = new CostCode
+                    CostCode = new Model.DataObjects.CostCode
                     {
                         Id = x.costCodeId,
                         Number = x.costCodeNumber,

@@ -58,7 +58,7 @@ namespace Fabric.Services.Data.Session
                 {
                     // After a cast failure the database is shrunk and false is returned, so
                     // inserts made before the error are not rolled back.
-                    db.Shrink();
+                    db.Rebuild();
                     return false;
                 }
             }

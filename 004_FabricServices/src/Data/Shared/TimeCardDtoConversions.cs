@@ -21,9 +21,9 @@ namespace Fabric.Services.Data.Shared
             return string.IsNullOrWhiteSpace(id) ? null : new ObjectId(id);
         }
 
-        public static Employee ToEmployee(this EmployeeDto dto)
+        public static Model.DataObjects.Employee ToEmployee(this EmployeeDto dto)
         {
-            return new Employee
+            return new Model.DataObjects.Employee
             {
                 EmployeeId = dto.employeeId,
                 EmployeeFirstName = dto.employeeFirstName,
@@ -65,7 +65,7 @@ namespace Fabric.Services.Data.Shared
         /// </summary>
         public static Model.DataObjects.TimeCard ToTimeCard(
             this TimeCardDto dto,
-            Employee employee,
+            Model.DataObjects.Employee employee,
             IList<TimeRecord> timeRecords)
         {
             return new Model.DataObjects.TimeCard
