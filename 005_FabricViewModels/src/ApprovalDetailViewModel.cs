@@ -81,7 +81,7 @@ namespace Fabric.ViewModels
         public override void Bind()
         {
             base.Bind();
-            _analyticsService.Show(AnalyticsService.Feature.ApprovalsList);
+            _analyticsService.Show(AnalyticsService.Feature.ApprovalDetail);
         }
 
         public override void Unbind()

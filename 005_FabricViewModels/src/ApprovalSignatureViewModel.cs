@@ -124,7 +124,7 @@ namespace Fabric.ViewModels
         public override void Bind()
         {
             base.Bind();
-            _analyticsService.Show(AnalyticsService.Feature.ApprovalsSignature);
+            _analyticsService.Show(AnalyticsService.Feature.ApprovalSignature);
         }
 
         public override void Unbind()
@@ -146,7 +146,7 @@ namespace Fabric.ViewModels
                 _navigationService.ShowSnackbar(L("Signature is required."));
                 return;
             }
-            _analyticsService.Tap(AnalyticsService.Feature.ApprovalsSignature, AnalyticsService.Property.ApprovalSign);
+            _analyticsService.Tap(AnalyticsService.Feature.ApprovalSignature, AnalyticsService.Property.SubmitButton);
 
             using (var stream = new MemoryStream())
             {
@@ -164,7 +164,7 @@ namespace Fabric.ViewModels
 
             var employeeGuid = _userSettings.GetGuid("employeeGuid", Guid.Empty);
             // Any platform other than Apple is reported as "Android".
-            var source = _deviceInfoService.Platform == DevicePlatform.Apple ? "iPhone" : "Android";
+            var source = _deviceInfoService.Platform == DevicePlatform.iOS ? "iPhone" : "Android";
             // Always sends an approval with value true; the signature goes as base64 PNG.
             O(_dataService.Approval.ChangeApproval(employeeGuid, _selectedPayPeriod, true, source, signature, "image/png").Execute(result =>
             {

@@ -168,7 +168,7 @@ namespace Fabric.ViewModels
         {
             base.Bind();
 
-            _analyticsService.Show(AnalyticsService.Feature.Approvals);
+            _analyticsService.Show(AnalyticsService.Feature.ApprovalSummary);
         }
 
         public override void Unbind()
@@ -227,15 +227,15 @@ namespace Fabric.ViewModels
 
             if (_isApproved)
             {
-                _analyticsService.Tap(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApprovalActionUnapprove);
+                _analyticsService.Tap(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.UnapproveButton);
             }
             else
             {
-                _analyticsService.Tap(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApproveActionApprove);
+                _analyticsService.Tap(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.ApproveButton);
 
                 if (!_didTapDetails)
                 {
-                    _analyticsService.Custom(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApproveActionApprove, AnalyticsService.Value.ApproveWithoutReviewingDetails);
+                    _analyticsService.Custom(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.ApproveButton, AnalyticsService.Value.DetailsNotTapped);
                 }
 
                 // Time-to-approve is only recorded for the first approve or unapprove after the
@@ -248,18 +248,18 @@ namespace Fabric.ViewModels
 
                     if (secondsSinceLoad < 5)
                     {
-                        v = AnalyticsService.Value.ApprovedImmediately;
+                        v = AnalyticsService.Value.LessThanFiveSeconds;
                     }
                     else if (secondsSinceLoad <= 30)
                     {
-                        v = AnalyticsService.Value.ApprovedAfterQuickLook;
+                        v = AnalyticsService.Value.FiveToThirtySeconds;
                     }
                     else
                     {
-                        v = AnalyticsService.Value.ApprovedAfterDelay;
+                        v = AnalyticsService.Value.GreaterThanThirtySeconds;
                     }
 
-                    _analyticsService.Custom(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApproveActionApprove, v);
+                    _analyticsService.Custom(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.ApproveButton, v);
                 }
             }
 
@@ -325,17 +325,16 @@ namespace Fabric.ViewModels
                 item = CreateCommandItem();
 
             Items.BeginUpdate();
-            // Replaces the single command row in place and puts the new one second from the end.
-            // This relies on Items already holding a command row, so it assumes UpdateWithSummary
-            // has run.
+            // Replaces the single command row, which stays the last row. This relies on Items
+            // already holding a command row, so it assumes UpdateWithSummary has run.
             Items.Delete(Items.First(x => x is ApprovalCommandItem));
-            Items.Insert(Items.Count - 1, item);
+            Items.Insert(Items.Count, item);
             Items.CommitUpdate();
         }
 
         private void NavigateToDetails(ApprovalSummaryItem arg)
         {
-            _analyticsService.Tap(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApprovalReviewDetails);
+            _analyticsService.Tap(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.DetailsButton);
 
             // Records a details tap within 5 seconds of the first load, but only for the first
             // tap.
@@ -345,7 +344,7 @@ namespace Fabric.ViewModels
 
                 if (secondsSinceLoad < 5)
                 {
-                    _analyticsService.Custom(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApprovalReviewDetails, AnalyticsService.Value.ApprovedImmediately);
+                    _analyticsService.Custom(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.DetailsButton, AnalyticsService.Value.LessThanFiveSeconds);
                 }
             }
 
@@ -359,7 +358,7 @@ namespace Fabric.ViewModels
             extras.Put("EndDateArg", arg.Item.StopDate);
             extras.Put("EmployeeIdArg", arg.Item.Employee.Id);
 
-            _navigationService.Present(Id, Screen.ApprovalDetails, extras);
+            _navigationService.Present(Id, Screen.ApprovalDetail, extras);
         }
 
         #endregion
@@ -411,7 +410,7 @@ namespace Fabric.ViewModels
 
         private void LoadPreviousPeriod()
         {
-            _analyticsService.Custom(AnalyticsService.Feature.Approvals, AnalyticsService.Property.ApprovalNavigation, AnalyticsService.Value.PreviousPayPeriod);
+            _analyticsService.Custom(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.PayPeriodSelector, AnalyticsService.Value.CurrentToPrevious);
 
             _selectedPayPeriod = ApprovalPayPeriod.Previous;
             IsLoading = true;
@@ -606,13 +605,13 @@ namespace Fabric.ViewModels
                 var cultureInfo = _localizationService.GetCultureForUser();
                 var time = problem.TimeRecordTime.ToString("ddd MMM d", cultureInfo) + " " + problem.TimeRecordTime.ToString("t", cultureInfo);
 
-                if (problem.Errors.Contains(TimeRecordError.TimeCardErrorsExist))
+                if (problem.Errors.Contains(TimeRecordError.Unknown))
                 {
                     strings.Add(time + " " + L("Problem with Punch"));
                 }
                 else
                 {
-                    if (problem.Errors.Contains(TimeRecordError.MissingInPunch))
+                    if (problem.Errors.Contains(TimeRecordError.MissingStartTime))
                     {
                         strings.Add(time + " " + L("Missing In Punch"));
                     }
@@ -629,7 +628,7 @@ namespace Fabric.ViewModels
                         }
                     }
 
-                    if (problem.Errors.Contains(TimeRecordError.MissingOutPunch))
+                    if (problem.Errors.Contains(TimeRecordError.MissingStopTime))
                     {
                         strings.Add(time + " " + L("Missing Out Punch"));
                     }

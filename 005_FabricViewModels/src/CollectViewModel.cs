@@ -254,15 +254,15 @@ namespace Fabric.ViewModels
                     IsDetailsVisible = true;
                     _lastSessionId = extras.GetGuid("sessionId");
 
-                    _analyticsService.Success(AnalyticsService.Feature.Collect, AnalyticsService.Property.CollectionComplete);
+                    _analyticsService.Success(AnalyticsService.Feature.Collect, AnalyticsService.Property.Collection);
                     break;
                 case "notFound":
                     CollectMessage = L("No JobClocks found");
-                    _analyticsService.Failure(AnalyticsService.Feature.Collect, AnalyticsService.Property.CollectionComplete);
+                    _analyticsService.Failure(AnalyticsService.Feature.Collect, AnalyticsService.Property.Collection);
                     break;
                 case "fail":
                     CollectMessage = L("There was a problem reading the JobClock");
-                    _analyticsService.Failure(AnalyticsService.Feature.Collect, AnalyticsService.Property.CollectionComplete);
+                    _analyticsService.Failure(AnalyticsService.Feature.Collect, AnalyticsService.Property.Collection);
                     break;
                 // On cancel, nothing is shown and no analytics are sent; the cleared state stays.
                 case "cancel":
@@ -276,7 +276,7 @@ namespace Fabric.ViewModels
 
         void Collect()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.Collect, AnalyticsService.Property.Collect);
+            _analyticsService.Tap(AnalyticsService.Feature.Collect, AnalyticsService.Property.CollectButton);
 
             // Collecting is only presented when Bluetooth exists, is switched on, and location
             // permission has been granted.
@@ -288,7 +288,7 @@ namespace Fabric.ViewModels
 
         void Details()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.Collect, AnalyticsService.Property.Details);
+            _analyticsService.Tap(AnalyticsService.Feature.Collect, AnalyticsService.Property.DetailsButton);
             _navigationService.Present(Id, Screen.CollectionDetail, Extras.Create("sessionId", _lastSessionId));
         }
 

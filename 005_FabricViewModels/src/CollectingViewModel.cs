@@ -52,12 +52,12 @@ namespace Fabric.ViewModels
         }
 
         /// <summary>
-        /// Only an in-progress connection can be cancelled; the cancelled Connect then throws
-        /// ConnectCancelledException, which Collect turns into a "cancel" result.
+        /// Only a connection still discovering the clock can be cancelled; the cancelled Connect then
+        /// throws ConnectCancelledException, which Collect turns into a "cancel" result.
         /// </summary>
         protected override void Dismiss()
         {
-            if (_connector.State == State.Connecting)
+            if (_connector.State == State.Discovering)
             {
                 _connector.Cancel().Forget();
             }
@@ -163,7 +163,7 @@ namespace Fabric.ViewModels
                 extras.Put("jobClockBattery", auth.Voltage);
                 // Only timecard records are counted, so this can be lower than the number stored
                 // in the session.
-                extras.Put("recordCount", records.Count(x => x.Type == RecordType.Timecard));
+                extras.Put("recordCount", records.Count(x => x.Type == RecordType.Keytab));
                 extras.Put("sessionId", sessionId);
 
                 if (_extras.HasExtra("rangeBegin") && _extras.HasExtra("rangeEnd"))

@@ -202,7 +202,7 @@ namespace Fabric.ViewModels
         public override void Bind()
         {
             base.Bind();
-            _analyticsService.Show(AnalyticsService.Feature.CollectionDetails);
+            _analyticsService.Show(AnalyticsService.Feature.CollectionDetail);
         }
 
         public override void InitialUpdate()
@@ -309,19 +309,19 @@ namespace Fabric.ViewModels
             {
                 case RecordType.Keytab:
                     return L("Keytab");
-                case RecordType.BluetoothStart:
+                case RecordType.BluetoothStarted:
                     return L("Bluetooth Started");
-                case RecordType.BluetoothStop:
+                case RecordType.BluetoothStopped:
                     return L("Bluetooth Stopped");
-                case RecordType.DaylightSavingsBackward:
+                case RecordType.DstBackward:
                     return L("Daylight Savings Backward");
-                case RecordType.DaylightSavingsForward:
+                case RecordType.DstForward:
                     return L("Daylight Savings Forward");
-                case RecordType.NtpWriteBefore:
+                case RecordType.PreviousTime:
                     return L("Previous Time");
-                case RecordType.NtpWriteAfter:
+                case RecordType.NewTime:
                     return L("New Time");
-                case RecordType.Reset:
+                case RecordType.ClockReset:
                     return L("Clock Reset");
                 case RecordType.Unknown:
                     return L("Unknown");

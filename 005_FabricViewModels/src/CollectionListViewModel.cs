@@ -207,7 +207,7 @@ namespace Fabric.ViewModels
 
         void ShowItem(CollectionListItem item)
         {
-            _analyticsService.Tap(AnalyticsService.Feature.CollectionList, AnalyticsService.Property.Item);
+            _analyticsService.Tap(AnalyticsService.Feature.CollectionList, AnalyticsService.Property.CollectionItem);
             // Passes the session id under "sessionId", the key that CollectionDetailViewModel
             // reads.
             _navigationService.Present(Id, Screen.CollectionDetail, Extras.Create("sessionId", item.Id));

@@ -74,14 +74,14 @@ namespace Fabric.ViewModels
         {
             base.InitialUpdate();
             // Runs Identify through IAsyncUpdate as a single run when the screen first appears.
-            _asyncUpdate.Update(Identify, doFirst: false, scheduleIn: false);
+            _asyncUpdate.Update(Identify, spawnThread: false, ignoreResult: false);
         }
 
         protected override void Dismiss()
         {
-            // Only a live connection is cancelled on dismissal. Forget discards the task, so
-            // Dismiss does not wait for the cancel to finish.
-            if (_connector.State == State.Connected)
+            // Only a connection still discovering the clock is cancelled on dismissal. Forget
+            // discards the task, so Dismiss does not wait for the cancel to finish.
+            if (_connector.State == State.Discovering)
             {
                 _connector.Cancel().Forget();
             }
@@ -109,7 +109,7 @@ namespace Fabric.ViewModels
                 // settings yield a request.
                 if (configResponse.Model == 2)
                 {
-                    var request = Utils.CreateSetDstRequest(_userSettings);
+                    var request = JobClock.Utils.CreateSetDstRequest(_userSettings);
                     if (request != null)
                     {
                         await _connector.Invoke(new SetDaylightSavingsTimeCommand(request));

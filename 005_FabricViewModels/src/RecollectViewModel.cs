@@ -126,14 +126,14 @@ namespace Fabric.ViewModels
         {
             base.Bind();
 
-            _analyticsService.Show(AnalyticsService.Feature.REVCOLLECT);
+            _analyticsService.Show(AnalyticsService.Feature.Recollect);
         }
 
         public override void ScreenDismissed(Screen screen, string extras)
         {
             base.ScreenDismissed(screen, extras);
 
-            if (screen == Screen.RECOLLECTING)
+            if (screen == Screen.Collecting)
             {
                 CollectingScreenDismissed(new Extras(extras));
             }
@@ -197,19 +197,19 @@ namespace Fabric.ViewModels
                     // Kept so the Details button can open this session.
                     _lastSessionId = extras.GetGuid("sessionId");
 
-                    _analyticsService.Success(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE);
+                    _analyticsService.Success(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection);
 
                     break;
                 case "notFound":
                     CollectMessage = L("No JobClocks found");
 
-                    _analyticsService.Failure(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE);
+                    _analyticsService.Failure(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection);
 
                     break;
                 case "fail":
                     CollectMessage = L("There was a problem reading the JobClock");
 
-                    _analyticsService.Failure(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE);
+                    _analyticsService.Failure(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection);
 
                     break;
                 case "cancel":
@@ -238,26 +238,26 @@ namespace Fabric.ViewModels
                         // calendar month.
                         extras.Put("rangeBegin", _dateTimeService.Now.AddDays(-14));
                         
-                        _analyticsService.Custom(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE, AnalyticsService.Value.TWO_WEEKS);
+                        _analyticsService.Custom(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection, AnalyticsService.Value.TwoWeeks);
 
                         break;
                     case 1: //1 month
                         extras.Put("rangeEnd", _dateTimeService.Now);
                         extras.Put("rangeBegin", _dateTimeService.Now.AddDays(-30));
                         
-                        _analyticsService.Custom(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE, AnalyticsService.Value.ONE_MONTH);
+                        _analyticsService.Custom(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection, AnalyticsService.Value.FourWeeks);
 
                         break;
                     case 2: //2 months
                         extras.Put("rangeEnd", _dateTimeService.Now);
                         extras.Put("rangeBegin", _dateTimeService.Now.AddDays(-60));
                         
-                        _analyticsService.Custom(AnalyticsService.Feature.REVCOLLECT, AnalyticsService.Property.TIME_RECORD_RANGE, AnalyticsService.Value.TWO_MONTHS);
+                        _analyticsService.Custom(AnalyticsService.Feature.Recollect, AnalyticsService.Property.Recollection, AnalyticsService.Value.EightWeeks);
 
                         break;
                 }
 
-                _navigationService.Present(Id, Screen.RECOLLECTING, extras);
+                _navigationService.Present(Id, Screen.Collecting, extras);
             }
         }
 
@@ -265,7 +265,7 @@ namespace Fabric.ViewModels
         {
             _navigationService.Present(
                 Id,
-                Screen.RECOLLECT_DETAILS,
+                Screen.CollectionDetail,
                 Extras.Create("sessionId", _lastSessionId));
         }
 
@@ -289,7 +289,7 @@ namespace Fabric.ViewModels
                 return false;
             }
 
-            if (!_permissionService.HasPermission(Permission.LOCATION_WHEN_IN_USE))
+            if (!_permissionService.HasPermission(Permission.Location))
             {
                 CollectMessage = L("Turn on the Location permission for this app to connect to a JobClock");
 

@@ -122,8 +122,8 @@ namespace Fabric.ViewModels
 
             if (!_connectivityService.HasConnectivity)
             {
-                _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.Visibility,
-                    AnalyticsService.Value.NoConnection);
+                _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.Screen,
+                    AnalyticsService.Value.ShowOffline);
             }
 
             var selectedEmployeeIds = _persistentCache.GetGuids(EmployeeIdsKey);
@@ -169,19 +169,19 @@ namespace Fabric.ViewModels
 
         private void Reload()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.Schedule, AnalyticsService.Property.Reload);
+            _analyticsService.Tap(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ReloadButton);
 
             Fetch();
         }
 
         private void ClockIn(ClockInParameters clockInParameters)
         {
-            _analyticsService.Tap(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ClockIn);
+            _analyticsService.Tap(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ClockInButton);
 
             if (!_connectivityService.HasConnectivity)
             {
-                _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ClockIn,
-                    AnalyticsService.Value.Offline);
+                _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ClockInButton,
+                    AnalyticsService.Value.ClockInOffline);
             }
 
             var extras = new Extras();
@@ -193,17 +193,17 @@ namespace Fabric.ViewModels
             extras.Put("enableInsideGeofence", true);
             // enableInsideGeofence is passed on to the clock screen along with the shift's jobsite
             // and activity.
-            _navigationService.Present(Id, Screen.Clock, extras);
+            _navigationService.Present(Id, Screen.ClockIn, extras);
         }
 
         private void ShowDetails(ShiftDetailsParameters shiftDetailsParameters)
         {
-            _analyticsService.Tap(AnalyticsService.Feature.ScheduleDetails, AnalyticsService.Property.Show);
+            _analyticsService.Tap(AnalyticsService.Feature.ShiftDetails, AnalyticsService.Property.ShiftDetailsButton);
 
             if (!_connectivityService.HasConnectivity)
             {
-                _analyticsService.Custom(AnalyticsService.Feature.ScheduleDetails, AnalyticsService.Property.Show,
-                    AnalyticsService.Value.Offline);
+                _analyticsService.Custom(AnalyticsService.Feature.ShiftDetails, AnalyticsService.Property.ShiftDetailsButton,
+                    AnalyticsService.Value.ShowOffline);
             }
 
             var extras = new Extras();
@@ -217,7 +217,7 @@ namespace Fabric.ViewModels
             // real zero.
             extras.Put(Constants.ExtraKeys.LocationLatitude, shiftDetailsParameters.LocationLatitude ?? 0.0);
             extras.Put(Constants.ExtraKeys.LocationLongitude, shiftDetailsParameters.LocationLongitude ?? 0.0);
-            _navigationService.Present(Id, Screen.ScheduleDetails, extras);
+            _navigationService.Present(Id, Screen.ShiftDetails, extras);
         }
 
         private void ChooseEmployees()
@@ -232,7 +232,7 @@ namespace Fabric.ViewModels
             var selectedGuids = SelectedEmployees.Select(p => p.EmployeeId)?.ToList();
             if (selectedGuids != null)
                 extras.Put(Constants.ExtraKeys.SelectedGuids, selectedGuids);
-            _navigationService.Present(Id, Screen.EmployeeSelection, extras);
+            _navigationService.Present(Id, Screen.EmployeeChooser, extras);
         }
 
         private void Fetch()
@@ -376,7 +376,7 @@ namespace Fabric.ViewModels
 
             var extras = new Extras(strExtras);
 
-            if (screen == Screen.EmployeeSelection)
+            if (screen == Screen.EmployeeChooser)
             {
                 // The selection screen returns parallel id and name lists; both are cached as-is
                 // so the next InitialUpdate can rebuild the same selection.
@@ -393,7 +393,7 @@ namespace Fabric.ViewModels
 
                 if (SelectedEmployees.Count > 1)
                 {
-                    _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.MultiEmployee, AnalyticsService.Value.Filter);
+                    _analyticsService.Custom(AnalyticsService.Feature.Schedule, AnalyticsService.Property.EmployeeSelector, AnalyticsService.Value.MultipleFromOwn);
                 }
 
                 Reload();

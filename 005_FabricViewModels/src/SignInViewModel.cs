@@ -195,12 +195,12 @@ namespace Fabric.ViewModels
 
         private void ShowHelp()
         {
-            _navigationService.Present(Id, Screen.FeedbackOptions, Extras.Empty);
+            _navigationService.Present(Id, Screen.Help, Extras.Empty);
         }
 
         private void ShowJobClock()
         {
-            _navigationService.Present(Id, Screen.SignInCardSwipeGuide, Extras.Empty);
+            _navigationService.Present(Id, Screen.JobClock, Extras.Empty);
         }
 
         #endregion

@@ -115,14 +115,14 @@ namespace Fabric.ViewModels
 
         private void ShowHospitals()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.SiteHubNearbyHospitals);
+            _analyticsService.Tap(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.HospitalsButton);
 
             UpdateListings(BusinessCategory.Hospital);
         }
 
         private void ShowRestaurants()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.SiteHubNearbyRestaurants);
+            _analyticsService.Tap(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.RestaurantsButton);
 
             UpdateListings(BusinessCategory.Restaurant);
         }
@@ -134,10 +134,10 @@ namespace Fabric.ViewModels
             switch (_businessCategory)
             {
                 case BusinessCategory.Hospital:
-                    _analyticsService.Select(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.SiteHubNearbyHospital);
+                    _analyticsService.Select(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.HospitalItem);
                     break;
                 case BusinessCategory.Restaurant:
-                    _analyticsService.Select(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.SiteHubNearbyRestaurant);
+                    _analyticsService.Select(AnalyticsService.Feature.SiteHubNearby, AnalyticsService.Property.RestaurantItem);
                     break;
             }
 

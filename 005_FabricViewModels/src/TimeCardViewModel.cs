@@ -145,9 +145,9 @@ namespace Fabric.ViewModels
             // PastWeekCount. For example, a saved week two weeks before this one gives 5 - 2 = 3;
             // with no saved week, page equals weekStart and the index is 5.
             var offset = PastWeekCount - (int)((weekStart - page).TotalDays / 7); // 7 days per week
-            // Clamps the index so it is never negative. A saved week further back than the window
-            // would otherwise give a negative index.
-            _pageOffset = Math.Min(Math.Max(0, offset), TotalWeekCount);
+            // Clamps the index to the window. A saved week further back than the window would
+            // otherwise give a negative index, and one in the future an index past the last week.
+            _pageOffset = Math.Min(Math.Max(0, offset), TotalWeekCount - 1);
 
             ReloadData();
 
@@ -175,7 +175,7 @@ namespace Fabric.ViewModels
         public override void ScreenDismissed(Screen screen, string extras)
         {
             base.ScreenDismissed(screen, extras);
-            if (screen == Screen.OrderWholesaleEmployeeChooser)
+            if (screen == Screen.EmployeeChooser)
             {
                 EmployeeChooserScreenDismissed(new Extras(extras));
             }
@@ -183,7 +183,7 @@ namespace Fabric.ViewModels
 
         private void Reload()
         {
-            _analyticsService.Tap(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.Sync);
+            _analyticsService.Tap(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.SyncButton);
             ReloadData();
         }
 
@@ -191,7 +191,7 @@ namespace Fabric.ViewModels
         {
             // Logs a tap on previous while the current, last week is shown.
             if (_pageOffset == TotalWeekCount - 1)
-                _analyticsService.Custom(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.Loop, AnalyticsService.Value.CaseTrue);
+                _analyticsService.Custom(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.WeekSelector, AnalyticsService.Value.CurrentToPrevious);
 
             if (CanShowPreviousWeek)
             {
@@ -215,7 +215,7 @@ namespace Fabric.ViewModels
             var ids = _employees?.Select(p => p.Id)?.ToList();
             if (ids != null)
                 e.Put(Constants.ExtraKeys.SelectedGuids, ids);
-            _navigationService.Present(Id, Screen.OrderWholesaleEmployeeChooser, e);
+            _navigationService.Present(Id, Screen.EmployeeChooser, e);
         }
 
         private void EmployeeChooserScreenDismissed(Extras extras)
@@ -225,7 +225,7 @@ namespace Fabric.ViewModels
 
             // Logs when the selection grows from only the signed-in employee to more than one.
             if (_employees?.Count == 1 && _employees?.First().Id == _sessionService.CurrentSession.EmployeeId && ids.Count > 1)
-                this._analyticsService.Custom(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.SelectedEmployees, AnalyticsService.Value.GtOne);
+                this._analyticsService.Custom(AnalyticsService.Feature.TimeCard, AnalyticsService.Property.EmployeeSelector, AnalyticsService.Value.GreaterThanOne);
 
             if (ids.Any())
             {

@@ -63,37 +63,29 @@ namespace Fabric.ViewModels.JobClock
             // lowest byte.
             var bytes = BitConverter.GetBytes(Convert.ToInt64(keytabSerialNumber, 16));
 
-            // Last two bytes are the identifier for the card/tag owner.
+            // Last two bytes are the identifier for the card/tag owner. Cards of every owner kind
+            // (employee, administrator, manager, foreman, time, all) and equipment and property
+            // labels are all keytabs; an unlisted type byte is Unknown.
             if (bytes[6] == 0xfe)
             {
-                // Example: "FE020000000000" gives bytes[6] 0xFE and bytes[5] 0x02, hence
-                // Card_Manager.
                 switch (bytes[5])
                 {
                     case 0x00:
-                        return RecordType.Card_Employee;
                     case 0x01:
-                        return RecordType.Card_Administrator;
                     case 0x02:
-                        return RecordType.Card_Manager;
                     case 0x03:
-                        return RecordType.Card_Foreman;
                     case 0x04:
-                        return RecordType.Card_Time;
                     case 0x05:
-                        return RecordType.Card_All;
                     case 0x06:
-                        return RecordType.Label_Equipment;
                     case 0x07:
-                        return RecordType.Label_Property;
+                        return RecordType.Keytab;
                     default:
                         return RecordType.Unknown;
                 }
             }
 
-            // A serial without the 0xFE byte is an employee card. A marked serial with an unlisted
-            // type byte is Unknown.
-            return RecordType.Card_Employee;
+            // A serial without the 0xFE byte is an employee card.
+            return RecordType.Keytab;
         }
     }
 }
