@@ -39,6 +39,15 @@ namespace Fabric.Services
         TimeCardGuide,
         TimeClock,
         Welcome,
-        ShiftDetails
+        ShiftDetails,
+        DataCache,
+        ParPicker,
+        WhoAreYouPicker,
+        PurchaseOrderPicker,
+        SiteLocationPicker,
+        RolePicker,
+        ReportedByPicker,
+        TeamListPicker,
+        CollectionDetailDialog
     }
 }

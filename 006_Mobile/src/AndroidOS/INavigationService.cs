@@ -5,7 +5,7 @@ namespace Mobile.AndroidOS
     /// <summary>
     /// Contract for moving between screens from a fragment.
     /// </summary>
-    public interface INavigationService
+    public interface INavigationService : Fabric.Services.INavigationService
     {
         /// <summary>
         /// Caches the fragment manager for screen navigation

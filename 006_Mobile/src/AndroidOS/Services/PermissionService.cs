@@ -18,7 +18,7 @@ namespace Mobile.AndroidOS.Services
         {
             switch (permission)
             {
-                case Permission.LocationWhenInUse:
+                case Permission.Location:
                     // Only coarse location is checked, so fine location is not required for true.
                     return ContextCompat.CheckSelfPermission(Application.Context, "android.permission.ACCESS_COARSE_LOCATION") == Android.Content.PM.Permission.Granted;
                 default:

@@ -151,7 +151,7 @@ namespace Mobile.AndroidOS.Views
 			var vh_TimeCardItem = (TimeCardFragment.TimeCardItemViewHolder)holder;
 			var timeCardItemView = vh_TimeCardItem.TimeCardItemView;
 
-			timeCardItemView.Update(timeCardItem, true , AnalyticsService.Feature.Approve);
+			timeCardItemView.Update(timeCardItem, true , AnalyticsService.Feature.ApprovalDetail);
 		}
 
 		private void OnViewDetachedAction(RecyclerView.ViewHolder viewHolder)

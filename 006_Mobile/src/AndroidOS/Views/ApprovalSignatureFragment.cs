@@ -116,12 +116,12 @@ namespace Mobile.AndroidOS.Views
             B(this.OneWayBind(ViewModel,
                               vm => vm.HasSigningStarted,
                               v => v.SignatureWatermarkLabel.Visibility,
-                              new BoolToViewStatesConverter(onInvert: ViewStates.Visible, offInvert: ViewStates.Invisible)));
+                              null, new BoolToViewStatesConverter(falseState: ViewStates.Visible, trueState: ViewStates.Invisible)));
 
             B(this.OneWayBind(ViewModel,
                               vm => vm.HasSigningStarted,
                               v => v.ClearButton.Visibility,
-                              new BoolToViewStatesConverter(onInvert: ViewStates.Gone, offInvert: ViewStates.Visible)));
+                              null, new BoolToViewStatesConverter(falseState: ViewStates.Gone, trueState: ViewStates.Visible)));
 
             B(this.OneWayBind(ViewModel,
                               vm => vm.Message,
@@ -130,7 +130,7 @@ namespace Mobile.AndroidOS.Views
             B(this.OneWayBind(ViewModel,
                               vm => vm.HasMessage,
                               v => v.SignatureMessageLabel.Visibility,
-                              new BoolToViewStatesConverter(onInvert: ViewStates.Gone, offInvert: ViewStates.Visible)));
+                              null, new BoolToViewStatesConverter(falseState: ViewStates.Gone, trueState: ViewStates.Visible)));
         }
 
         protected override void Unbind()

@@ -14,7 +14,6 @@ using Android.Graphics;
 using Fabric.ViewModels;
 using Android.App;
 using Mobile.AndroidOS.Utils;
-using Fabric.Interfaces.Platform;
 
 namespace Mobile.AndroidOS.Views
 {
@@ -304,102 +303,102 @@ namespace Mobile.AndroidOS.Views
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.ProductionButton.Background,
-                new EqualityToDrawableConverter(0, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(0, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.StagingButton.Background,
-                new EqualityToDrawableConverter(1, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(1, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA1Button.Background,
-                new EqualityToDrawableConverter(2, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(2, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA2Button.Background,
-                new EqualityToDrawableConverter(3, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(3, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA3Button.Background,
-                new EqualityToDrawableConverter(4, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(4, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA4Button.Background,
-                new EqualityToDrawableConverter(5, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(5, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA5Button.Background,
-                new EqualityToDrawableConverter(6, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(6, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA6Button.Background,
-                new EqualityToDrawableConverter(7, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(7, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA7Button.Background,
-                new EqualityToDrawableConverter(8, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(8, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA8Button.Background,
-                new EqualityToDrawableConverter(9, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(9, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA9Button.Background,
-                new EqualityToDrawableConverter(10, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(10, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA10Button.Background,
-                new EqualityToDrawableConverter(11, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(11, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA11Button.Background,
-                new EqualityToDrawableConverter(12, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(12, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA12Button.Background,
-                new EqualityToDrawableConverter(13, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(13, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA13Button.Background,
-                new EqualityToDrawableConverter(14, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(14, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA14Button.Background,
-                new EqualityToDrawableConverter(15, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(15, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA15Button.Background,
-                new EqualityToDrawableConverter(16, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(16, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA16Button.Background,
-                new EqualityToDrawableConverter(17, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(17, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.QA17Button.Background,
-                new EqualityToDrawableConverter(18, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(18, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.SelectedApiIndex,
                 v => v.CustomButton.Background,
-                new EqualityToDrawableConverter(19, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(19, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             // The highlight compares IdentityServerSelectedIndex against 20 to 25, the same
             // numbers the buttons send. The view model must therefore keep this index in that
@@ -407,27 +406,27 @@ namespace Mobile.AndroidOS.Views
             this.B(this.OneWayBind(this.ViewModel,
                 vm => vm.IdentityServerSelectedIndex,
                 v => v.IdentityServerProductionButton.Background,
-                new EqualityToDrawableConverter(20, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                null, new EqualityToDrawableConverter(20, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
             this.B(this.OneWayBind(this.ViewModel,
                     vm => vm.IdentityServerSelectedIndex,
                     v => v.IdentityServerStagingButton.Background,
-                    new EqualityToDrawableConverter(21, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                    null, new EqualityToDrawableConverter(21, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
             this.B(this.OneWayBind(this.ViewModel,
                     vm => vm.IdentityServerSelectedIndex,
                     v => v.IdentityServerQA1Button.Background,
-                    new EqualityToDrawableConverter(22, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                    null, new EqualityToDrawableConverter(22, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
             this.B(this.OneWayBind(this.ViewModel,
                     vm => vm.IdentityServerSelectedIndex,
                     v => v.IdentityServerQA2Button.Background,
-                    new EqualityToDrawableConverter(23, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                    null, new EqualityToDrawableConverter(23, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
             this.B(this.OneWayBind(this.ViewModel,
                     vm => vm.IdentityServerSelectedIndex,
                     v => v.IdentityServerQA3Button.Background,
-                    new EqualityToDrawableConverter(24, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                    null, new EqualityToDrawableConverter(24, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
             this.B(this.OneWayBind(this.ViewModel,
                     vm => vm.IdentityServerSelectedIndex,
                     v => v.IdentityServerOtherButton.Background,
-                    new EqualityToDrawableConverter(25, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
+                    null, new EqualityToDrawableConverter(25, CloudSettingsFragment.SelectedOptionColor, CloudSettingsFragment.UnselectedOptionColor)));
 
             // Two-way binding. Typing changes ConnectApiUrl, and choosing an environment in the
             // view model rewrites the field.

@@ -7,7 +7,6 @@ using Fabric.ViewModels;
 using Java.Interop;
 using ReactiveUI;
 using System;
-using static Android.Webkit.WebStorage;
 
 namespace Mobile.AndroidOS.Views
 {

@@ -6,7 +6,6 @@ using Android.Widget;
 using Fabric.ViewModels;
 using Java.Interop;
 using ReactiveUI;
-using static Android.Webkit.WebStorage;
 
 namespace Mobile.AndroidOS.Views
 {

@@ -39,14 +39,14 @@ namespace Mobile.AndroidOS.Views
 			B(this.OneWayBind(ViewModel, vm => vm.MessageText, v => v.MessageText.Text));
 			B(this.OneWayBind(ViewModel, vm => vm.ViewButtonText, v => v.ViewButton.Text));
 			B(this.OneWayBind(ViewModel, vm => vm.AcceptButtonText, v => v.AcceptButton.Text));
-			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.ProgressBar.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.ProgressBar.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
 			// Loading turns the two converters the other way: the progress bar shows while
 			// IsLoading is true, and the title, message and both buttons are hidden until it turns
 			// false.
-			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.TitleText.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.MessageText.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.ViewButton.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.AcceptButton.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.TitleText.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.MessageText.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.ViewButton.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.AcceptButton.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
 			
 			B(this.BindCommand(ViewModel, vm => vm.ViewCommand, v => v.ViewButton));
 			B(this.BindCommand(ViewModel, vm => vm.AcceptCommand, v => v.AcceptButton));

@@ -78,7 +78,7 @@ public class ScheduleDayView : ViewHost
 		if (!_item.IsExpanded)
 		{
 			var analyticsService = Ioc.Container.Resolve<IAnalyticsService>();
-			analyticsService.Tap(AnalyticsService.Feature.EmployeeSchedule, AnalyticsService.Property.Schedule_ShowDaysExpendButton);
+			analyticsService.Tap(AnalyticsService.Feature.Schedule, AnalyticsService.Property.ExpandButton);
 
 			// The expanded state is stored on the model, so a rebind through Update restores it.
 			_item.IsExpanded = true;

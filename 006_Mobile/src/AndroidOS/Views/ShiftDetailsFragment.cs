@@ -81,10 +81,10 @@ namespace Mobile.AndroidOS.Views
             B(this.BindCommand(ViewModel, vm => vm.GetDirectionsCommand, v => v.LocationsDirectionButton));
             // The two converters take opposite argument orders, so the container and the notice
             // always show opposite states.
-            B(this.OneWayBind(ViewModel, vm => vm.IsAnEmptyLocationAddress, v => v.AddressContainer.Visibility, new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
-            B(this.OneWayBind(ViewModel, vm => vm.IsAnEmptyLocationAddress, v => v.NoAddressTextView.Visibility, new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.IsAnEmptyLocationAddress, v => v.AddressContainer.Visibility, null, new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+            B(this.OneWayBind(ViewModel, vm => vm.IsAnEmptyLocationAddress, v => v.NoAddressTextView.Visibility, null, new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
             B(this.OneWayBind(ViewModel, vm => vm.NoAddressAvailableLabelText, v => v.NoAddressTextView.Text));
-            B(this.OneWayBind(ViewModel, vm => vm.ShowPartialAddressWarning, v => v.PartialAddressWarningTextView.Visibility, new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.ShowPartialAddressWarning, v => v.PartialAddressWarningTextView.Visibility, null, new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
             B(this.OneWayBind(ViewModel, vm => vm.PartialAddressWarningMessage, v => v.PartialAddressWarningTextView.Text));
         }
     }

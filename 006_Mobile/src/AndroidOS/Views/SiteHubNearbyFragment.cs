@@ -46,14 +46,14 @@ public class SiteHubNearbyFragment : BaseFragment<SiteHubNearbyViewModel>, ISite
         // conversion from the bool.
         B(this.OneWayBind(ViewModel, vm => vm.IsLoading, v => v.ProgressBar.Visibility));
         B(this.OneWayBind(ViewModel, vm => vm.IsError, v => v.NotAvailableTextView.Visibility));
-        B(this.OneWayBind(ViewModel, vm => vm.IsLoaded, v => v.LogoImageButton.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+        B(this.OneWayBind(ViewModel, vm => vm.IsLoaded, v => v.LogoImageButton.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
         // The two buttons act as tabs: the active category's button gets the highlight colour and
         // the other turns gray.
-        B(this.ViewModel.WhenAnyValue(vm => vm.BusinessCategory).Select(c => (c == BusinessCategory.Restaurants)).Subscribe(val =>
+        B(this.ViewModel.WhenAnyValue(vm => vm.BusinessCategory).Select(c => (c == BusinessCategory.Restaurant)).Subscribe(val =>
         {
             RestaurantsButton.SetTextColor(SelectColor(val));
         }));
-        B(this.ViewModel.WhenAnyValue(vm => vm.BusinessCategory).Select(c => (c == BusinessCategory.Hospitals)).Subscribe(val =>
+        B(this.ViewModel.WhenAnyValue(vm => vm.BusinessCategory).Select(c => (c == BusinessCategory.Hospital)).Subscribe(val =>
         {
             HospitalsButton.SetTextColor(SelectColor(val));
         }));

@@ -5,14 +5,12 @@ using Android.Support.V4.Graphics.Drawable;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Fabric.Mobile.Android;
 using Fabric.Services;
 using Fabric.ViewModels;
 using Java.Interop;
 using Mobile.AndroidOS.ValueConverters;
 using Mobile.Shared.ValueConverters;
 using ReactiveUI;
-using DefaultStaggeredGridLayoutManager = Fabric.Mobile.Android.DefaultStaggeredGridLayoutManager;
 
 namespace Mobile.AndroidOS.Views
 {
@@ -173,7 +171,7 @@ namespace Mobile.AndroidOS.Views
             var itemView = itemHolder.TimeCardItemView;
             // false hides the problem icons on this screen; the day cards log their taps under the
             // day-card feature.
-            itemView.Update(item, false, AnalyticsService.Feature.TimecardsScreenDayCard);
+            itemView.Update(item, false, AnalyticsService.Feature.TimeCard);
         }
 
         private void OnViewDetachedAction(RecyclerView.ViewHolder viewHolder)

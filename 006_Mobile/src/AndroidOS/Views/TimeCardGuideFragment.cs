@@ -62,10 +62,10 @@ namespace Mobile.AndroidOS.Views
 			B(this.OneWayBind(ViewModel, vm => vm.Page4Text, v => v.Page4TextView.Text));
 			// The converter takes the false value first, so a page's layout is Gone while its
 			// IsPageNVisible flag is false and Visible once it turns true.
-			B(this.OneWayBind(ViewModel, vm => vm.IsPage1Visible, v => v.Page1Layout.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsPage2Visible, v => v.Page2Layout.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsPage3Visible, v => v.Page3Layout.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
-			B(this.OneWayBind(ViewModel, vm => vm.IsPage4Visible, v => v.Page4Layout.Visibility, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsPage1Visible, v => v.Page1Layout.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsPage2Visible, v => v.Page2Layout.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsPage3Visible, v => v.Page3Layout.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+			B(this.OneWayBind(ViewModel, vm => vm.IsPage4Visible, v => v.Page4Layout.Visibility, null, new Converters.BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
 			B(this.OneWayBind(ViewModel, vm => vm.ButtonText, v => v.Button.Text));
 			
 			// The one button drives every page; its text and what a tap does both come from the

@@ -5,10 +5,8 @@ using Android.Support.V4.Graphics.Drawable;
 using Android.Support.V7.Widget;
 using Android.Views;
 using Android.Widget;
-using Fabric.Mobile.Android;
 using Fabric.Services;
 using Fabric.ViewModels;
-using Mobile.AndroidOS.Views.Note;
 using Mobile.Shared;
 
 namespace Mobile.AndroidOS.Views

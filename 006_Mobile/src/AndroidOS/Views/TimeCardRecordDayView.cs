@@ -5,7 +5,6 @@ using Android.Support.V4.Content;
 using Android.Support.V4.Graphics.Drawable;
 using Android.Views;
 using Android.Widget;
-using Fabric.Mobile.Android;
 using Fabric.Services;
 using Fabric.ViewModels;
 
@@ -88,7 +87,7 @@ namespace Mobile.AndroidOS.Views
                 {
                     // Only the expand tap is logged; collapsing is not counted.
                     var analyticsService = DryIoc.Resolver.Resolve<IAnalyticsService>(Shared.Ioc.Container);
-                    analyticsService.Tap(_analyticsFeature, AnalyticsService.Property.TimecardsScreenDayToggle);
+                    analyticsService.Tap(_analyticsFeature, AnalyticsService.Property.ExpandButton);
 
                     // The expanded state is written to the item, not the view, so it survives the
                     // rebuild that NotifyDataSetChanged causes.
@@ -134,7 +133,7 @@ namespace Mobile.AndroidOS.Views
                 if (!timeRecord.IsExpanded)
                 {
                     var analyticsService = DryIoc.Resolver.Resolve<IAnalyticsService>(Shared.Ioc.Container);
-                    analyticsService.Tap(_analyticsFeature, AnalyticsService.Property.TimecardsScreenShowRecordDetails);
+                    analyticsService.Tap(_analyticsFeature, AnalyticsService.Property.ExpandRecordButton);
 
                     timeRecord.IsExpanded = true;
                     AnimationUtility.AnimateRotateRight(collapseImage, 180, collapseImage.Width, collapseImage.Height);

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using Android.Animation;
 using Android.App;
 using Android.Content;
 using Android.Graphics;
@@ -167,19 +166,19 @@ namespace Mobile.AndroidOS.Views
             // The converter matches a trailing seconds part, for example "12s" in "3h 5m 12s", and
             // draws it at 80% size.
             B(this.OneWayBind(ViewModel, vm => vm.ElapsedTimeText, v => v.ElapsedTimeTextView.TextFormatted,
-                converter: new RegexSuffixSpanConverter("\\d+s$", new RelativeSizeSpan(0.8f))));
+                vmToViewConverterOverride: new RegexSuffixSpanConverter("\\d+s$", new RelativeSizeSpan(0.8f))));
 
             B(this.OneWayBind(ViewModel, vm => vm.IsClockedIn, v => v.TimeStateBackgroundView.Background,
-                converter: new EqualityToDrawableConverter(true, GreenNormal, RedNormal)));
+                vmToViewConverterOverride: new EqualityToDrawableConverter(true, GreenNormal, RedNormal)));
 
             B(this.OneWayBind(ViewModel, vm => vm.IsClockedInStateVisible, v => v.TimeStateBackgroundView.Visibility,
-                converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+                vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
 
             B(this.OneWayBind(ViewModel, vm => vm.IsElapsedTimeVisible, v => v.ElapsedTimeTextView.Visibility,
-                converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+                vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
 
             B(this.OneWayBind(ViewModel, vm => vm.IsElapsedTimeVisible, v => v.DetailImageViewLayout.Visibility,
-                converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+                vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
 
             B(this.OneWayBind(ViewModel, vm => vm.ClockedInStateText, v => v.ClockStateTextView.Text));
 
@@ -207,7 +206,7 @@ namespace Mobile.AndroidOS.Views
             B(this.BindCommand(ViewModel, vm => vm.ToggleTimeDetailsCommand, v => v.TopLayout, "Click"));
 
             B(this.OneWayBind(ViewModel, vm => vm.CurrentTimeText, v => v.TimeTextView.TextFormatted,
-                converter: new TimeStringToSpannableString()));
+                vmToViewConverterOverride: new TimeStringToSpannableString()));
 
             B(this.OneWayBind(ViewModel, vm => vm.CurrentDateText, v => v.DateTextView.Text));
 
@@ -218,7 +217,7 @@ namespace Mobile.AndroidOS.Views
             // This is the reverse of the Stop button's enabled state: the override button is shown
             // only while Stop is disabled.
             B(this.OneWayBind(ViewModel, vm => vm.IsStopEnabled, v => v.StopOverrideImageButton.Visibility,
-                converter: new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
+                vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Visible, ViewStates.Gone)));
 
             B(this.BindCommand(ViewModel, vm => vm.ClockInCommand, v => v.GoButtonTextView));
             B(this.BindCommand(ViewModel, vm => vm.ClockOutCommand, v => v.StopButtonTextView));
@@ -233,25 +232,25 @@ namespace Mobile.AndroidOS.Views
             // later changes to SyncNeededText or LocalizedSyncWord do not update the span.
             SyncNeededTextView.BindClickableSpan(ViewModel.SyncNeededText, ViewModel.LocalizedSyncWord, ViewModel.SyncCommand);
 
-            B(this.OneWayBind(ViewModel, vm => vm.IsSyncNeededTextVisible, v => v.SyncNeededTextView.Visibility, converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.IsSyncNeededTextVisible, v => v.SyncNeededTextView.Visibility, vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
             B(this.OneWayBind(ViewModel, vm => vm.LastSyncDateText, v => v.SyncUpdatedTextView.Text));
             // Shows the top border only while the sync-needed text is visible. Otherwise there is
             // no background.
             B(this.OneWayBind(ViewModel, vm => vm.IsSyncNeededTextVisible, v => v.SyncStateLayout.Background,
-                converter: new BoolToDrawablesConverter(ContextCompat.GetDrawable(Activity, Resource.Drawable.border_top), null)));
+                vmToViewConverterOverride: new BoolToDrawablesConverter(ContextCompat.GetDrawable(Activity, Resource.Drawable.border_top), null)));
 
-            B(this.OneWayBind(ViewModel, vm => vm.IsOthersBarVisible, v => v.OthersClockedInStateLayout.Visibility, converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.IsOthersBarVisible, v => v.OthersClockedInStateLayout.Visibility, vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
             B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInTitle, v => v.OthersClockedInStateTitleTextView.Text));
             B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInSubtitle, v => v.OthersClockedInStateSubtitleTextView.Text));
             // An empty subtitle hides its text view entirely. The button next to it goes Invisible
             // instead, so it keeps its space in the layout.
-            B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInSubtitle, v => v.OthersClockedInStateSubtitleTextView.Visibility, converter: new StringLengthToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
-            B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInSubtitle, v => v.OthersClockedInStateImageButton.Visibility, converter: new StringLengthToViewStatesConverter(ViewStates.Invisible, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInSubtitle, v => v.OthersClockedInStateSubtitleTextView.Visibility, vmToViewConverterOverride: new StringLengthToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.OthersClockedInSubtitle, v => v.OthersClockedInStateImageButton.Visibility, vmToViewConverterOverride: new StringLengthToViewStatesConverter(ViewStates.Invisible, ViewStates.Visible)));
             B(this.BindCommand(ViewModel, vm => vm.ShowClockedInListScreenCommand, v => v.OthersClockedInStateImageButton));
 
             B(this.OneWayBind(ViewModel, vm => vm.DefaultCostCodeText, v => v.DefaultCostCodeTextView.Text));
             B(this.OneWayBind(ViewModel, vm => vm.DefaultLocationText, v => v.DefaultLocationTextView.Text));
-            B(this.OneWayBind(ViewModel, vm => vm.ShouldDisplayDefaultCostCodeAndLocation, v => v.DefaultValuesContainer.Visibility, converter: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
+            B(this.OneWayBind(ViewModel, vm => vm.ShouldDisplayDefaultCostCodeAndLocation, v => v.DefaultValuesContainer.Visibility, vmToViewConverterOverride: new BoolToViewStatesConverter(ViewStates.Gone, ViewStates.Visible)));
         }
 
         public override void OnCreateOptionsMenu(IMenu menu, MenuInflater inflater)
@@ -303,13 +302,13 @@ namespace Mobile.AndroidOS.Views
 
                 switch (state)
                 {
-                    case PositionIcon.Fixed:
+                    case PositionIcon.Solid:
                         resourcesId = Resource.Drawable.ic_gps_fixed_24p;
                         break;
-                    case PositionIcon.NotFixed:
+                    case PositionIcon.Empty:
                         resourcesId = Resource.Drawable.ic_gps_not_fixed_24p;
                         break;
-                    case PositionIcon.Off:
+                    case PositionIcon.Disabled:
                         resourcesId = Resource.Drawable.ic_gps_off_24p;
                         break;
                     // An unlisted PositionIcon leaves resourcesId at 0, which is not a valid
@@ -330,7 +329,7 @@ namespace Mobile.AndroidOS.Views
             {
                 // The arrow rotates 180 degrees in the direction matching the panel. The detail
                 // panel then animates only if its own state guard passes.
-                case ClockedInDetailState.Animating2Collapsed:
+                case ClockedInDetailState.StartHiding:
                 {
                     AnimationUtility.AnimateRotateLeft(DetailImageView, 180, DetailImageView.Width, DetailImageView.Height,
                         null);
@@ -338,7 +337,7 @@ namespace Mobile.AndroidOS.Views
 
                     break;
                 }
-                case ClockedInDetailState.Animating2Expanded:
+                case ClockedInDetailState.StartShowing:
                 {
                     AnimationUtility.AnimateRotateRight(DetailImageView, 180, DetailImageView.Width, DetailImageView.Height,
                         null);
@@ -351,12 +350,12 @@ namespace Mobile.AndroidOS.Views
 
         private void ShowDetailsPanel()
         {
-            if (ViewModel.ClockedInDetailState != ClockedInDetailState.Animating2Expanded)
+            if (ViewModel.ClockedInDetailState != ClockedInDetailState.StartShowing)
             {
                 return;
             }
 
-            ViewModel.ClockedInDetailState = ClockedInDetailState.AnimatingToExpanded;
+            ViewModel.ClockedInDetailState = ClockedInDetailState.Showing;
 
             TimeDetailsLayout.Visibility = ViewStates.Visible;
 
@@ -374,7 +373,7 @@ namespace Mobile.AndroidOS.Views
 
             // The final Expanded state is set only when the animation finishes, so until then the
             // view model reports the panel as still in motion.
-            animate.AnimationEnd += (s, e) => { ViewModel.ClockedInDetailState = ClockedInDetailState.Expanded; };
+            animate.AnimationEnd += (s, e) => { ViewModel.ClockedInDetailState = ClockedInDetailState.Shown; };
 
             TimeDetailsLayout.StartAnimation(animate);
         }
@@ -383,12 +382,12 @@ namespace Mobile.AndroidOS.Views
         {
             // Same re-entry guard as ShowDetailsPanel: only a pending collapse request starts the
             // animation.
-            if (ViewModel.ClockedInDetailState != ClockedInDetailState.Animating2Collapsed)
+            if (ViewModel.ClockedInDetailState != ClockedInDetailState.StartHiding)
             {
                 return;
             }
 
-            ViewModel.ClockedInDetailState = ClockedInDetailState.AnimatingToCollapsed;
+            ViewModel.ClockedInDetailState = ClockedInDetailState.Hiding;
 
             TimeDetailsLayout.Visibility = ViewStates.Visible;
 
@@ -406,7 +405,7 @@ namespace Mobile.AndroidOS.Views
                     {Duration = 250, FillAfter = true};
 
             // Collapsed is reached only when the animation ends, which mirrors the expand path.
-            animate.AnimationEnd += (s, e) => { ViewModel.ClockedInDetailState = ClockedInDetailState.Collapsed; };
+            animate.AnimationEnd += (s, e) => { ViewModel.ClockedInDetailState = ClockedInDetailState.Hidden; };
 
             TimeDetailsLayout.StartAnimation(animate);
         }

@@ -4,14 +4,14 @@ using System.Linq;
 using Android.App;
 using Android.Content;
 using Android.Net;
-using Android.Net.Wifi;
-using Android.Telephony;
 using Fabric.Services;
 
 namespace Mobile.AndroidOS.Services
 {
     public class ConnectivityService : IConnectivityService
     {
+        public bool HasConnectivity => IsConnected();
+
         /// <summary>
         /// Uses the older per-network info API; a network counts only when it is both available and
         /// connected.

@@ -57,7 +57,7 @@ namespace Mobile.AndroidOS.Services
 
         public override bool IsAuthorizedForApp()
         {
-            return _permissionService.HasPermission(Permission.LocationWhenInUse);
+            return _permissionService.HasPermission(Permission.Location);
         }
 
         public override void Start()
@@ -122,20 +122,20 @@ namespace Mobile.AndroidOS.Services
         private PositionServiceStatus GetStatus()
         {
             if (!IsAuthorizedForApp())
-                return PositionServiceStatus.UnauthorizedForApp;
+                return PositionServiceStatus.Unauthorized;
             if (!IsEnabledForDevice())
-                return PositionServiceStatus.DisabledForDevice;
+                return PositionServiceStatus.DeviceOff;
             var position = GetPosition();
             if (position != null)
             {
-                // Running needs a fix more precise than MinGpsAccuracyFeet and newer than
-                // MinGpsAccuracyMinutes; any older or coarser fix gives EnabledButGPSOff.
+                // Accurate needs a fix more precise than MinGpsAccuracyFeet and newer than
+                // MinGpsAccuracyMinutes; any older or coarser fix gives Inaccurate.
                 if (position.Accuracy < MinGpsAccuracyFeet &&
                     position.TimeStamp > DateTime.UtcNow.Subtract(new TimeSpan(0, MinGpsAccuracyMinutes, 0)))
-                    return PositionServiceStatus.Running;
-                return PositionServiceStatus.EnabledButGPSOff;
+                    return PositionServiceStatus.Accurate;
+                return PositionServiceStatus.Inaccurate;
             }
-            return PositionServiceStatus.Unknown;
+            return PositionServiceStatus.NoPosition;
         }
 
         private List<PositionSource> GetSources()

@@ -5,6 +5,7 @@ using Android.Views;
 using System;
 using System.Windows.Input;
 using Fabric.ViewModels;
+using Range = Fabric.ViewModels.Range;
 
 namespace Mobile.AndroidOS.Utils
 {

@@ -50,7 +50,7 @@ namespace Mobile.AndroidOS.ValueConverters
             }
             catch (Exception e)
             {
-                LogHost.Default.Error($"Couldn't convert object to type: {toType}", e);
+                LogHost.Default.Error(e, $"Couldn't convert object to type: {toType}");
                 result = null;
                 return false;
             }

@@ -84,7 +84,7 @@ namespace Com.Mitato.Mobile.Dotnet
         [Register("initSessionsMigrator", "()V", "GetInitSessionsMigratorHandler:Com.Mitato.Mobile.Dotnet.INativeBridgeInvoker, Mobile.Android.Binding")]
         void InitSessionsMigrator();
         [Register("sessionsMigratorAddSession", "(Ljava/lang/String;ZLjava/lang/String;Ljava/lang/String;Ljava/lang/String;DIII)V", "GetSessionsMigratorAddSession_Ljava_lang_String_ZLjava_lang_String_Ljava_lang_String_Ljava_lang_String_DIIIHandler:Com.Mitato.Mobile.Dotnet.INativeBridgeInvoker, Mobile.Android.Binding")]
-        void SessionsMigratorAddSession(string sessionId, bool isSavedToWeb, string key, string userName, string keytabSet, double duration, int time, int mode);
+        void SessionsMigratorAddSession(string sessionId, bool isSavedToWeb, string key, string userName, string keytabSet, double duration, int time, int mode, int model);
         [Register("sessionsMigratorAddRecord", "(Ljava/lang/String;Ljava/lang/String;Ljava/lang/String;)V", "GetSessionsMigratorAddRecord_Ljava_lang_String_Ljava_lang_String_Ljava_lang_String_Handler:Com.Mitato.Mobile.Dotnet.INativeBridgeInvoker, Mobile.Android.Binding")]
         void SessionsMigratorAddRecord(string sessionId, string jobId, string siteId);
         /// <summary>
