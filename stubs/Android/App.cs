@@ -203,12 +203,13 @@ namespace Android.Content
 
         public ISharedPreferences GetSharedPreferences(string name, FileCreationMode mode)
         {
+            var path = Path.Combine(App.Application.DataDirectory, "shared_prefs", name + ".json");
             lock (Preferences)
             {
-                if (!Preferences.TryGetValue(name, out var preferences))
+                if (!Preferences.TryGetValue(path, out var preferences))
                 {
-                    preferences = new SharedPreferences(Path.Combine(App.Application.DataDirectory, "shared_prefs", name + ".json"));
-                    Preferences[name] = preferences;
+                    preferences = new SharedPreferences(path);
+                    Preferences[path] = preferences;
                 }
                 return preferences;
             }

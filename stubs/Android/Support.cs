@@ -159,10 +159,11 @@ namespace Android.Support.V4.Content
         public static int GetColor(Context context, int id) => Resources.Color(id);
 
         /// <summary>
-        /// The list's colour for the default state: the last item of the selector.
+        /// A colour, or the list's colour for the default state: the last item of the selector.
         /// </summary>
         public static ColorStateList GetColorStateList(Context context, int id)
         {
+            if (Resources.Resolve(id).Type == "color") return new ColorStateList(Resources.Color(id));
             var android = XNamespace.Get("http://schemas.android.com/apk/res/android");
             var item = Resources.File(id).Root.Elements("item").Last();
             return new ColorStateList(Resources.Color((string)item.Attribute(android + "color")));

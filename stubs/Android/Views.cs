@@ -354,6 +354,7 @@ namespace Android.Views
     public interface IMenuItem : Runtime.IJavaObject
     {
         int ItemId { get; }
+        Drawable Icon { get; }
         IMenuItem SetIcon(Drawable icon);
         void SetShowAsAction(ShowAsAction actionEnum);
     }

@@ -74,6 +74,7 @@ namespace Mobile.AndroidOS.Services
             // Screens shown as dialogs close their "dialog" fragment. All others end the activity
             // with a result.
             if (screen == Screen.TimeCardGuide ||
+                screen == Screen.PrivacyPolicy ||
                 screen == Screen.CollectionDetailDialog)
 			{
 				// The tag matches the one used by PresentDialog.
