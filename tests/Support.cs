@@ -68,3 +68,62 @@ namespace Fabric.Tests
         public static string Database() => Path.Combine(Path.GetTempPath(), $"fabric-test-{Guid.NewGuid():N}.db3");
     }
 }
+
+namespace Fabric.Tests
+{
+    using global::Host;
+    using Xunit;
+
+    /// <summary>
+    /// Tests of the whole app share its static container, so they run one at a time.
+    /// </summary>
+    [CollectionDefinition("App")]
+    public class AppCollection : ICollectionFixture<ApiServer>
+    {
+    }
+
+    public static class Apps
+    {
+        /// <summary>
+        /// The app started by the example host in a data folder of its own, its cloud settings on
+        /// the custom servers at the API stand-in, signed in as the employee when one is given.
+        /// </summary>
+        public static AppHost Start(ApiServer server, Guid? employee = null)
+        {
+            global::Android.App.Application.NetworkConnected = true;
+            var host = new AppHost(Path.Combine(Path.GetTempPath(), $"fabric-app-{Guid.NewGuid():N}"));
+            var settings = host.Settings;
+            settings.SetInt("environmentId", 19);
+            settings.SetString("connectApiCustomUrl", server.Host);
+            settings.SetString("connectApiUrl", server.Host);
+            settings.SetInt("identityServerId", 25);
+            settings.SetString("identityServerCustomUrl", server.Host);
+            settings.SetString("identityServerUrl", server.Host);
+            settings.SetString("yelpApiUrl", server.Host);
+            settings.SetString("yelpApiKey", "stand-in-key");
+            if (employee != null)
+            {
+                settings.SetGuid("employeeGuid", employee.Value);
+                settings.SetGuid("cloudServiceCompanyGuid", ApiServer.Company);
+                settings.SetString("installId", "test-install");
+                settings.SetString("employeeName", employee == ApiServer.Alex ? "Alex Doe" : "Maria Lopez");
+            }
+            return host;
+        }
+
+        public static string Text(this AppHost host, string id, int index = 0) => ((global::Android.Widget.TextView)host.Find(id, index)).Text;
+
+        public static bool Shows(this AppHost host, string id, int index = 0)
+        {
+            try
+            {
+                host.Find(id, index);
+                return true;
+            }
+            catch (InvalidOperationException)
+            {
+                return false;
+            }
+        }
+    }
+}
