@@ -1,7 +1,12 @@
 using System;
+using System.IO;
 using System.Linq;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text.Json;
 using Fabric.Services;
 using Xunit;
+using Application = Android.App.Application;
 
 namespace Fabric.Tests
 {
@@ -50,6 +55,127 @@ namespace Fabric.Tests
             Assert.NotNull(app.OpenPrivacyPolicy("2026.1", "https://127.0.0.1/privacy").View);
             Assert.Equal("Accept", app.Text("AcceptButton"));
             Assert.Throws<ApplicationException>(() => app.Open("NoSuchFragment"));
+        }
+        [Fact]
+        public void SignInTakesThePinAndTheHostAnswersIt()
+        {
+            using var app = Apps.Start(_server);
+            app.Open("SignInFragment");
+            Assert.False(app.Shows("JobClockButton"));
+            foreach (var digit in "123") app.Tap("Button" + digit);
+            Assert.Equal("•••", app.Text("PinTextView"));
+            app.Tap("ClearImageButton");
+            Assert.Equal("", app.Text("PinTextView"));
+
+            foreach (var digit in "9999") app.Tap("Button" + digit);
+            app.Tap("SignInImageButton");
+            Assert.True(app.Shows("ErrorLayout"));
+            Assert.Equal("", app.Text("PinTextView"));
+            Assert.Equal(Guid.Empty, app.Settings.GetGuid("employeeGuid", Guid.Empty));
+            Assert.True(app.WaitFor(() => app.Shows("HintTextView")));
+
+            foreach (var digit in "1234") app.Tap("Button" + digit);
+            app.Tap("SignInImageButton");
+            Assert.Equal(ApiServer.Alex, app.Settings.GetGuid("employeeGuid", Guid.Empty));
+            Assert.Contains(app.TakeEvents(), e => e.StartsWith("command: action=signIn") && e.Contains("pin=1234"));
+
+            app.Call("InitJobClocksUpdater");
+            app.Call("JobClocksUpdaterAdd", "62000001", "2026-01-01T00:00:00", ApiServer.MainSt.ToString(), "Main St Tower");
+            app.Call("JobClocksUpdaterCommit");
+            app.Open("SignInFragment");
+            app.Tap("HelpImageButton");
+            app.Tap("JobClockButton");
+            var log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Log.txt");
+            Assert.True(app.WaitFor(() => File.ReadAllText(log).Contains("Screen JobClock is not supported")));
+            Assert.Contains("Screen Help is not supported", File.ReadAllText(log));
+        }
+
+        [Fact]
+        public void WelcomeAsksTheHostForSetupOnlyWhenOnline()
+        {
+            using var app = Apps.Start(_server, ApiServer.Alex);
+            app.Open("WelcomeFragment");
+            app.Tap("ConnectButton");
+            app.Tap("DesktopButton");
+            var events = app.TakeEvents();
+            Assert.Contains(events, e => e.StartsWith("command: action=COMMAND_SETUP_CONNECT"));
+            Assert.Contains(events, e => e.StartsWith("command: action=COMMAND_SETUP_DESKTOP"));
+
+            Application.NetworkConnected = false;
+            app.Tap("ConnectButton");
+            events = app.TakeEvents();
+            Assert.DoesNotContain(events, e => e.StartsWith("command:"));
+            Assert.Contains(events, e => e.Contains("requires an internet connection"));
+        }
+
+        [Fact]
+        public void CloudSettingsPointTheAppAtTheChosenServers()
+        {
+            using var app = Apps.Start(_server, ApiServer.Alex);
+            var settings = app.Settings;
+            settings.SetInt("environmentId", 0);
+            settings.SetString("connectApiUrl", "127.0.0.1:1");
+            settings.SetInt("identityServerId", 20);
+            settings.SetString("identityServerUrl", "127.0.0.1:1");
+            settings.SetString("connectApiCustomUrl", "");
+            app.Open("CloudSettingsFragment");
+            Assert.Equal("api.prod.example", app.Text("ConnectApiUrlEdit"));
+            Assert.False(app.Find("ConnectApiUrlEdit").Enabled);
+
+            app.Tap("StagingButton");
+            Assert.True(app.WaitFor(() => settings.GetString("environmentName", null) == "STAGE" && settings.GetString("connectApiUrl", null) == "api.staging.example"));
+            Assert.Equal(1, settings.GetInt("environmentId", -1));
+
+            app.Tap("CustomButton");
+            Assert.True(app.Find("ConnectApiUrlEdit").Enabled);
+            app.Type("ConnectApiUrlEdit", _server.Host);
+            app.Tap("IdentityServerOtherButton");
+            app.Type("IdentityServerUrlEdit", _server.Host);
+            Assert.True(app.WaitFor(() => settings.GetString("connectApiCustomUrl", null) == _server.Host && settings.GetString("identityServerUrl", null) == _server.Host));
+            Assert.Equal(25, settings.GetInt("identityServerId", -1));
+            app.Back();
+
+            app.Open("ApprovalSummaryFragment");
+            Assert.True(app.WaitFor(() => app.Text("RegHoursTextView").Length > 0));
+        }
+
+        [Fact]
+        public void PrivacyPolicyPromptsUntilTheNewVersionIsAccepted()
+        {
+            using var app = Apps.Start(_server, ApiServer.Alex);
+            Assert.True((bool)app.Call("PrivacyPolicyShouldPrompt", "2026.2", "2026.1"));
+            Assert.False((bool)app.Call("PrivacyPolicyShouldPrompt", "2026.1", "2026.1"));
+            Application.NetworkConnected = false;
+            Assert.False((bool)app.Call("PrivacyPolicyShouldPrompt", "2026.2", "2026.1"));
+            Application.NetworkConnected = true;
+
+            app.Open("TimeClockFragment");
+            app.OpenPrivacyPolicy("2026.2", "https://127.0.0.1/privacy");
+            app.TakeEvents();
+            app.Tap("ViewButton");
+            Assert.Contains("started activity: android.intent.action.VIEW https://127.0.0.1/privacy", app.TakeEvents());
+            app.Tap("AcceptButton");
+
+            Assert.True(app.WaitFor(() => app.Top.FragmentManager.FindFragmentByTag("dialog") == null));
+            Assert.Equal("TimeClockFragment", app.Top.GetType().Name);
+            Assert.DoesNotContain(app.TakeEvents(), e => e.StartsWith("snackbar"));
+            Assert.False((bool)app.Call("PrivacyPolicyShouldPrompt", "2026.2", ""));
+            Assert.Equal("2026.2", AcceptedVersion(ApiServer.Alex));
+        }
+
+        /// <summary>
+        /// The version the server recorded as accepted by the employee.
+        /// </summary>
+        private string AcceptedVersion(Guid employee)
+        {
+            using var client = new HttpClient { BaseAddress = new Uri("https://" + _server.Host) };
+            var token = client.PostAsync("/connect/token", new FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string>
+            {
+                ["grant_type"] = "client_credentials", ["client_id"] = "test", ["company_id"] = ApiServer.Company.ToString(), ["employee_id"] = employee.ToString()
+            })).Result.Content.ReadAsStringAsync().Result;
+            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", JsonDocument.Parse(token).RootElement.GetProperty("access_token").GetString());
+            var reply = client.GetStringAsync($"/v3/companies/{ApiServer.Company}/users/{employee}/privacypolicy/accepted").Result;
+            return JsonDocument.Parse(reply).RootElement.GetProperty("version").GetString();
         }
     }
 }
