@@ -122,7 +122,12 @@ namespace Host
                 TopScreen().Fragment.OnOptionsItemSelected(item);
                 return;
             }
-            if (!Find(id, index).PerformClick()) throw new InvalidOperationException($"{id} did not take the tap");
+            // A view that does not take taps passes them on to the nearest parent that does.
+            for (var view = Find(id, index); view != null; view = view.Parent as View)
+            {
+                if (view.PerformClick()) return;
+            }
+            throw new InvalidOperationException($"{id} did not take the tap");
         }
 
         public void Type(string id, string text) => ((TextView)Find(id)).Text = text;
