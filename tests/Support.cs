@@ -88,10 +88,10 @@ namespace Fabric.Tests
         /// The app started by the example host in a data folder of its own, its cloud settings on
         /// the custom servers at the API stand-in, signed in as the employee when one is given.
         /// </summary>
-        public static AppHost Start(ApiServer server, Guid? employee = null)
+        public static AppHost Start(ApiServer server, Guid? employee = null, string dataDirectory = null)
         {
             global::Android.App.Application.NetworkConnected = true;
-            var host = new AppHost(Path.Combine(Path.GetTempPath(), $"fabric-app-{Guid.NewGuid():N}"));
+            var host = new AppHost(dataDirectory ?? Path.Combine(Path.GetTempPath(), $"fabric-app-{Guid.NewGuid():N}"));
             var settings = host.Settings;
             settings.SetInt("environmentId", 19);
             settings.SetString("connectApiCustomUrl", server.Host);

@@ -132,6 +132,8 @@ namespace Host
 
         public void Type(string id, string text) => ((TextView)Find(id)).Text = text;
 
+        public void Select(string id, int position) => ((Spinner)Find(id)).SetSelection(position);
+
         /// <summary>
         /// Draws a stroke through the points on a view, as a finger does.
         /// </summary>
@@ -331,6 +333,7 @@ namespace Host
                 text.Append(new string(' ', depth * 2)).Append(name).Append(" (").Append(view.GetType().Name).Append(')');
                 if (view is TextView textView && textView.Text.Length > 0) text.Append(" \"").Append(textView.Text.Replace("\n", "\\n")).Append('"');
                 if (view is ImageView image && image.Drawable != null) text.Append(" [").Append(image.Drawable).Append(']');
+                if (view is Spinner spinner && spinner.Adapter?.Count > 0) text.Append(" \"").Append(spinner.Adapter.GetItem(spinner.SelectedItemPosition)).Append('"');
                 if (!view.Enabled) text.Append(" disabled");
                 text.Append('\n');
                 depth++;

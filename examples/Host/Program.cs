@@ -18,6 +18,7 @@ namespace Host
   privacy <version> <link>              open the privacy policy dialog
   tap <id> [n]                          tap the n-th shown view (or menu item) with this id
   type <id> <text>                      type into a text field
+  select <id> <n>                       choose the n-th item of a list (the recollect range)
   draw <id>                             draw a stroke on a view (the signature)
   back                                  press back
   bridge <member> [args]                call a NativeBridge member (fragment arguments are the top screen)
@@ -75,6 +76,7 @@ namespace Host
                 case "privacy": host.OpenPrivacyPolicy(words[1], words[2]); return null;
                 case "tap": host.Tap(words[1], words.Length > 2 ? int.Parse(words[2]) : 0); return null;
                 case "type": host.Type(words[1], Rest(2)); return null;
+                case "select": host.Select(words[1], int.Parse(words[2])); return null;
                 case "draw": host.Draw(words[1], (60, 60), (200, 120), (340, 80)); return null;
                 case "back": host.Back(); return null;
                 case "bridge": return host.Call(words[1], words.Skip(2).ToArray()) ?? "done";

@@ -68,13 +68,11 @@ namespace Android.Support.V4.App
             fragment.OnCreate(null);
             var view = fragment.OnCreateView(LayoutInflater.From(Activity), Activity.ContentView, null);
             fragment.View = view;
-            if (view != null)
-            {
-                Activity.ContentView.AddView(view);
-                view.Layout(Resources.ScreenWidth, Resources.ScreenHeight);
-            }
+            if (view != null) Activity.ContentView.AddView(view);
             fragment.OnStart();
             if (fragment.HasOptionsMenu) fragment.OnCreateOptionsMenu(fragment.OptionsMenu, new MenuInflater());
+            // The first layout pass comes once the fragment has started, as on a device.
+            view?.Layout(Resources.ScreenWidth, Resources.ScreenHeight);
             ViewTreeObserver.Window.DispatchOnGlobalLayout();
         }
 
@@ -326,6 +324,17 @@ namespace Android.Support.V7.Widget
         public int GetChildAdapterPosition(Views.View child) { lock (TreeLock) return _holders.FindIndex(h => h.ItemView == child); }
 
         public int GetChildLayoutPosition(Views.View child) => GetChildAdapterPosition(child);
+
+        /// <summary>
+        /// A layout pass reads the adapter again when its count no longer matches the rows shown.
+        /// </summary>
+        public override void Layout(int width, int height)
+        {
+            int shown;
+            lock (TreeLock) shown = _holders.Count;
+            if (_adapter != null && _adapter.ItemCount != shown) Rebuild();
+            base.Layout(width, height);
+        }
 
         internal void Rebuild()
         {
