@@ -206,9 +206,12 @@ namespace Fabric.Tests
             Assert.Equal("1 time record", app.Text("RecordCountTextView"));
             Assert.Equal("Low", app.Text("BatteryStatusTextView"));
 
+            Assert.False((bool)app.Call("HasJobClockLE"));
             var clocks = new JobClocksSynchronizer();
             clocks.AddJobClock("5A000001", "2026-01-01T00:00:00", ApiServer.MainSt.ToString(), "Main St Tower");
+            clocks.AddJobClock("52000002", "2026-01-01T00:00:00", ApiServer.MainSt.ToString(), "River Bridge");
             clocks.Commit();
+            Assert.True((bool)app.Call("HasJobClockLE"));
             var keytabs = new KeytabsSynchronizer();
             keytabs.AddKeytab(Keytab, "2026-01-01T00:00:00", ApiServer.Maria.ToString(), "Maria Lopez");
             keytabs.Commit();
