@@ -27,6 +27,7 @@ namespace Host
   touch <serial> <keytab> [time]        a person touches a keytab to a clock (time as 2026-12-14T08:00)
   network on|off                        the device's network
   location <latitude> <longitude>       the device's GPS fix
+  location off|on                       the device's location setting
   show                                  print the screen again
   quit";
 
@@ -91,6 +92,7 @@ namespace Host
                     host.Radio.FindClock(words[1]).AddTouch(words[2], time);
                     return null;
                 case "network": Application.NetworkConnected = words[1] == "on"; return null;
+                case "location" when words[1] == "on" || words[1] == "off": Application.LocationEnabled = words[1] == "on"; return null;
                 case "location": LocationManager.SetLocation(double.Parse(words[1], CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture), 5); return null;
                 case "show": return null;
                 default: return $"unknown command; {Help}";
@@ -98,12 +100,13 @@ namespace Host
         }
 
         /// <summary>
-        /// Waits until the screen has stopped changing, then gives what happened and the screen.
+        /// Waits (up to ten seconds) until the screen has stopped changing, then gives what happened
+        /// and the screen.
         /// </summary>
         private static string Settle(AppHost host)
         {
             var screen = host.Render();
-            for (int quiet = 0, tries = 0; quiet < 6 && tries < 100; tries++)
+            for (int quiet = 0, tries = 0; quiet < 6 && tries < 40; tries++)
             {
                 Thread.Sleep(250);
                 var next = host.Render();
