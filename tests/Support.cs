@@ -92,15 +92,8 @@ namespace Fabric.Tests
         {
             global::Android.App.Application.NetworkConnected = true;
             var host = new AppHost(dataDirectory ?? Path.Combine(Path.GetTempPath(), $"fabric-app-{Guid.NewGuid():N}"));
+            host.UseApi(server.Host);
             var settings = host.Settings;
-            settings.SetInt("environmentId", 19);
-            settings.SetString("connectApiCustomUrl", server.Host);
-            settings.SetString("connectApiUrl", server.Host);
-            settings.SetInt("identityServerId", 25);
-            settings.SetString("identityServerCustomUrl", server.Host);
-            settings.SetString("identityServerUrl", server.Host);
-            settings.SetString("yelpApiUrl", server.Host);
-            settings.SetString("yelpApiKey", "stand-in-key");
             if (employee != null)
             {
                 settings.SetGuid("employeeGuid", employee.Value);

@@ -63,6 +63,22 @@ namespace Host
 
         public INativeBridge Bridge { get; }
 
+        /// <summary>
+        /// Points the app at the API stand-in (host:port) as the custom API and identity server,
+        /// as the Cloud Settings screen writes them, and at its business search.
+        /// </summary>
+        public void UseApi(string api)
+        {
+            Settings.SetInt("environmentId", 19);
+            Settings.SetString("connectApiCustomUrl", api);
+            Settings.SetString("connectApiUrl", api);
+            Settings.SetInt("identityServerId", 25);
+            Settings.SetString("identityServerCustomUrl", api);
+            Settings.SetString("identityServerUrl", api);
+            Settings.SetString("yelpApiUrl", api);
+            Settings.SetString("yelpApiKey", "stand-in-key");
+        }
+
         public IUserSettings Settings => Ioc.Container.Resolve<IUserSettings>();
 
         public SimulatedBluetoothLE Radio => (SimulatedBluetoothLE)Ioc.Container.Resolve<IBluetoothLE>();

@@ -36,15 +36,7 @@ namespace Host
             var data = Option(args, "--data") ?? Path.Combine(Path.GetTempPath(), "time-clock-host");
             var api = Option(args, "--api") ?? "127.0.0.1:5443";
             using var host = new AppHost(data);
-            // The custom API and identity server, as the Cloud Settings screen writes them.
-            host.Settings.SetInt("environmentId", 19);
-            host.Settings.SetString("connectApiCustomUrl", api);
-            host.Settings.SetString("connectApiUrl", api);
-            host.Settings.SetInt("identityServerId", 25);
-            host.Settings.SetString("identityServerCustomUrl", api);
-            host.Settings.SetString("identityServerUrl", api);
-            host.Settings.SetString("yelpApiUrl", api);
-            host.Settings.SetString("yelpApiKey", "stand-in-key");
+            host.UseApi(api);
             host.Radio.AddClock(0x5A000001);
             Console.WriteLine($"App started (data in {data}, API at {api}, job clock 5A000001 in range). Type help for the commands.");
 

@@ -1,14 +1,13 @@
-// Stand-in for the Android host (Mono.Android): colours, paints, paths and drawables as plain
-// values. A bitmap holds real pixels: a canvas on it strokes paths (the signature), and Splat's
-// Android bitmap writes it as a PNG.
+// Stand-in for the Android host (Mono.Android): colours, paints and drawables as plain values.
+// Paths, bitmaps and canvases hand on to SkiaSharp: a canvas on a bitmap strokes paths (the
+// signature), and Splat's Android bitmap writes it as a PNG.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
-using System.IO.Compression;
-using System.Linq;
 using System.Threading.Tasks;
 using Android.Graphics.Drawables;
+using SkiaSharp;
 
 namespace Android.Graphics
 {
@@ -166,50 +165,32 @@ namespace Android.Graphics
         public bool Contains(RectF r) => Left <= r.Left && Top <= r.Top && Right >= r.Right && Bottom >= r.Bottom;
     }
 
-    /// <summary>
-    /// Line segments; MoveTo starts a new stroke.
-    /// </summary>
     public class Path : Java.Lang.Object
     {
-        internal List<List<PointF>> Strokes { get; } = new List<List<PointF>>();
+        internal SKPath Native { get; } = new SKPath();
 
-        public void MoveTo(float x, float y) => Strokes.Add(new List<PointF> { new PointF(x, y) });
+        public void MoveTo(float x, float y) => Native.MoveTo(x, y);
 
-        public void LineTo(float x, float y)
-        {
-            if (Strokes.Count == 0) MoveTo(0, 0);
-            Strokes.Last().Add(new PointF(x, y));
-        }
+        public void LineTo(float x, float y) => Native.LineTo(x, y);
 
-        public void Close()
-        {
-            if (Strokes.Count > 0) Strokes.Last().Add(Strokes.Last()[0]);
-        }
+        public void Close() => Native.Close();
 
-        public void Reset() => Strokes.Clear();
+        public void Reset() => Native.Reset();
     }
 
     public class Bitmap : Java.Lang.Object
     {
-        private Bitmap(int width, int height)
-        {
-            Width = width;
-            Height = height;
-            Pixels = new int[width * height];
-        }
+        private Bitmap(int width, int height) { Native = new SKBitmap(width, height, SKColorType.Bgra8888, SKAlphaType.Premul); }
 
-        public int Width { get; }
+        internal SKBitmap Native { get; }
 
-        public int Height { get; }
+        public int Width => Native.Width;
 
-        /// <summary>
-        /// ARGB, row by row.
-        /// </summary>
-        internal int[] Pixels { get; }
+        public int Height => Native.Height;
 
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height);
 
-        public void EraseColor(int color) => Array.Fill(Pixels, color);
+        public void EraseColor(int color) => Native.Erase(new SKColor((uint)color));
 
         public sealed class Config : Java.Lang.Object
         {
@@ -220,51 +201,34 @@ namespace Android.Graphics
 
     public class Canvas : Java.Lang.Object
     {
-        private readonly Bitmap _bitmap;
+        private readonly SKCanvas _canvas;
 
         public Canvas() { }
 
-        public Canvas(Bitmap bitmap) { _bitmap = bitmap; }
+        public Canvas(Bitmap bitmap) { _canvas = new SKCanvas(bitmap.Native); }
 
         public void DrawOval(RectF oval, Paint paint) { }
 
         /// <summary>
-        /// Strokes every segment of the path with the paint's width and colour (grey when the
-        /// paint's colour matrix removes saturation).
+        /// Strokes the path with the paint's width and colour (grey when the paint's colour matrix
+        /// removes saturation).
         /// </summary>
         public void DrawPath(Path path, Paint paint)
         {
-            if (_bitmap == null) return;
+            if (_canvas == null) return;
             var color = paint.Color;
             if ((paint.ColorFilter as ColorMatrixColorFilter)?.Matrix.Saturation == 0)
             {
                 var grey = (byte)((color.R * 30 + color.G * 59 + color.B * 11) / 100);
                 color = new Color(grey, grey, grey, color.A);
             }
-            var radius = Math.Max(1, paint.StrokeWidth / 2);
-            foreach (var stroke in path.Strokes)
+            using var native = new SKPaint
             {
-                for (int i = 0; i < stroke.Count; i++)
-                {
-                    var from = stroke[Math.Max(0, i - 1)];
-                    var to = stroke[i];
-                    var steps = (int)Math.Max(1, Math.Ceiling(Math.Max(Math.Abs(to.X - from.X), Math.Abs(to.Y - from.Y))));
-                    for (int s = 0; s <= steps; s++)
-                    {
-                        Dot(from.X + (to.X - from.X) * s / steps, from.Y + (to.Y - from.Y) * s / steps, radius, color);
-                    }
-                }
-            }
-        }
-
-        private void Dot(float cx, float cy, float radius, Color color)
-        {
-            for (var y = (int)(cy - radius); y <= (int)(cy + radius); y++)
-            for (var x = (int)(cx - radius); x <= (int)(cx + radius); x++)
-            {
-                if (x < 0 || y < 0 || x >= _bitmap.Width || y >= _bitmap.Height) continue;
-                if ((x - cx) * (x - cx) + (y - cy) * (y - cy) <= radius * radius) _bitmap.Pixels[y * _bitmap.Width + x] = color;
-            }
+                Color = new SKColor((uint)color.ToArgb()), StrokeWidth = paint.StrokeWidth, IsAntialias = paint.AntiAlias,
+                Style = SKPaintStyle.Stroke, StrokeCap = SKStrokeCap.Round, StrokeJoin = SKStrokeJoin.Round
+            };
+            _canvas.DrawPath(path.Native, native);
+            _canvas.Flush();
         }
     }
 }
@@ -358,73 +322,12 @@ namespace Splat
             public Task Save(CompressedBitmapFormat format, float quality, Stream target)
             {
                 if (format != CompressedBitmapFormat.Png) throw new NotSupportedException("Only PNG is written here");
-                Png.Write(_bitmap, target);
+                using var data = _bitmap.Native.Encode(SKEncodedImageFormat.Png, 100);
+                data.SaveTo(target);
                 return Task.CompletedTask;
             }
 
             public void Dispose() { }
-        }
-
-        /// <summary>
-        /// An 8-bit RGBA PNG: signature, IHDR, one zlib IDAT, IEND.
-        /// </summary>
-        private static class Png
-        {
-            public static void Write(Android.Graphics.Bitmap bitmap, Stream target)
-            {
-                target.Write(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G', 13, 10, 26, 10 });
-                var header = new byte[13];
-                BigEndian(header, 0, bitmap.Width);
-                BigEndian(header, 4, bitmap.Height);
-                header[8] = 8;
-                header[9] = 6;
-                Chunk(target, "IHDR", header);
-                var raw = new MemoryStream();
-                for (int y = 0; y < bitmap.Height; y++)
-                {
-                    raw.WriteByte(0);
-                    for (int x = 0; x < bitmap.Width; x++)
-                    {
-                        var argb = bitmap.Pixels[y * bitmap.Width + x];
-                        raw.Write(new[] { (byte)(argb >> 16), (byte)(argb >> 8), (byte)argb, (byte)(argb >> 24) });
-                    }
-                }
-                var compressed = new MemoryStream();
-                using (var zlib = new ZLibStream(compressed, CompressionLevel.Optimal, true)) raw.WriteTo(zlib);
-                Chunk(target, "IDAT", compressed.ToArray());
-                Chunk(target, "IEND", new byte[0]);
-            }
-
-            private static void Chunk(Stream target, string type, byte[] data)
-            {
-                var length = new byte[4];
-                BigEndian(length, 0, data.Length);
-                target.Write(length);
-                var body = System.Text.Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
-                target.Write(body);
-                var crc = new byte[4];
-                BigEndian(crc, 0, (int)Crc32(body));
-                target.Write(crc);
-            }
-
-            private static void BigEndian(byte[] buffer, int offset, int value)
-            {
-                buffer[offset] = (byte)(value >> 24);
-                buffer[offset + 1] = (byte)(value >> 16);
-                buffer[offset + 2] = (byte)(value >> 8);
-                buffer[offset + 3] = (byte)value;
-            }
-
-            private static uint Crc32(byte[] data)
-            {
-                var crc = 0xffffffffu;
-                foreach (var b in data)
-                {
-                    crc ^= b;
-                    for (int k = 0; k < 8; k++) crc = (crc & 1) != 0 ? 0xedb88320u ^ (crc >> 1) : crc >> 1;
-                }
-                return ~crc;
-            }
         }
     }
 }

@@ -85,8 +85,6 @@ namespace Android.Content.Res
             var value = name == null ? null : _set?.GetAttributeValue(Resources.AndroidNamespace, name);
             return value == null ? defValue : Resources.ToPixels(value);
         }
-
-        public void Recycle() { }
     }
 
     public class Resources : Java.Lang.Object

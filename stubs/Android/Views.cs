@@ -134,12 +134,6 @@ namespace Android.Views
 
         public void Invalidate(int l, int t, int r, int b) { }
 
-        public void SetMeasuredDimension(int measuredWidth, int measuredHeight)
-        {
-            MeasuredWidth = measuredWidth;
-            MeasuredHeight = measuredHeight;
-        }
-
         protected virtual void OnMeasure(int widthMeasureSpec, int heightMeasureSpec) { }
 
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
@@ -180,11 +174,6 @@ namespace Android.Views
             if (oldWidth != width || oldHeight != height) OnSizeChanged(width, height, oldWidth, oldHeight);
         }
 
-        /// <summary>
-        /// Shown on screen: this view and every parent visible.
-        /// </summary>
-        public bool IsShown => Visibility == ViewStates.Visible && (!(Parent is View parent) || parent.IsShown);
-
         protected void OnPropertyChanged([CallerMemberName] string name = null) => PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(name));
 
         public class TouchEventArgs : EventArgs
@@ -211,10 +200,6 @@ namespace Android.Views
         public ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public ViewGroup(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-
-        public int ChildCount { get { lock (TreeLock) return _children.Count; } }
-
-        public View GetChildAt(int index) { lock (TreeLock) return _children[index]; }
 
         public IReadOnlyList<View> Children { get { lock (TreeLock) return _children.ToList(); } }
 
