@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -74,20 +73,21 @@ namespace Fabric.Tests
             Assert.Equal(Guid.Empty, app.Settings.GetGuid("employeeGuid", Guid.Empty));
             Assert.True(app.WaitFor(() => app.Shows("HintTextView")));
 
-            foreach (var digit in "1234") app.Tap("Button" + digit);
+            foreach (var digit in "3456") app.Tap("Button" + digit);
             app.Tap("SignInImageButton");
-            Assert.Equal(ApiServer.Alex, app.Settings.GetGuid("employeeGuid", Guid.Empty));
-            Assert.Contains(app.TakeEvents(), e => e.StartsWith("command: action=signIn") && e.Contains("pin=1234"));
+            Assert.Equal(ApiServer.Sam, app.Settings.GetGuid("employeeGuid", Guid.Empty));
+            Assert.Contains(app.TakeEvents(), e => e.StartsWith("command: action=signIn") && e.Contains("pin=3456"));
 
             app.Call("InitJobClocksUpdater");
             app.Call("JobClocksUpdaterAdd", "62000001", "2026-01-01T00:00:00", ApiServer.MainSt.ToString(), "Main St Tower");
             app.Call("JobClocksUpdaterCommit");
             app.Open("SignInFragment");
+            app.TakeEvents();
             app.Tap("HelpImageButton");
             app.Tap("JobClockButton");
-            var log = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Log.txt");
-            Assert.True(app.WaitFor(() => File.ReadAllText(log).Contains("Screen JobClock is not supported")));
-            Assert.Contains("Screen Help is not supported", File.ReadAllText(log));
+            var events = app.TakeEvents();
+            Assert.True(events.Presented("Help"));
+            Assert.True(events.Presented("JobClock"));
         }
 
         [Fact]

@@ -83,7 +83,9 @@ namespace Fabric.Tests
             Assert.Contains("<serialNumber>5A000001</serialNumber>", xml);
             Assert.Contains("<name>Phone &amp; co</name>", xml);
             Assert.Equal(2, xml.Split("<entityID>" + Keytab + "</entityID>").Length - 1);
-            app.Call("SetSessionsSent");
+            app.Back();
+            app.Tap("SyncButton");
+            Assert.True(app.WaitFor(() => app.Text("SyncTextView") == "All collections sent"));
             app.Call("RemoveSyncedSessions");
             Assert.False((bool)app.Call("HasUnsentSessions"));
             Assert.Single(Ioc.Container.Resolve<IDataService>().Session.Get());

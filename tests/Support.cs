@@ -106,6 +106,12 @@ namespace Fabric.Tests
 
         public static string Text(this AppHost host, string id, int index = 0) => ((global::Android.Widget.TextView)host.Find(id, index)).Text;
 
+        /// <summary>
+        /// Whether a present of the screen with these extras reached the host.
+        /// </summary>
+        public static bool Presented(this System.Collections.Generic.List<string> events, string screen, string extras = "{}") =>
+            events.Any(e => e.StartsWith("navigation:") && e.Contains($"action=present, screen={screen}, extras={extras}"));
+
         public static bool Shows(this AppHost host, string id, int index = 0)
         {
             try

@@ -45,6 +45,9 @@ namespace Fabric.Tests
             Assert.StartsWith("1h 30m", app.Text("ElapsedTimeTextView"));
             Assert.True(app.Find("StopButtonTextView").Enabled);
             Assert.False(app.Shows("StopOverrideImageButton"));
+            app.TakeEvents();
+            app.Tap("StopButtonTextView");
+            Assert.True(app.TakeEvents().Presented("ClockOut"));
             Assert.Equal("Time records are waiting to be sent. Sync now.", app.Text("SyncNeededTextView"));
             Assert.Equal("Last sync: " + new DateTime(2026, 12, 1, 8, 30, 0).ToString("G", EnUs), app.Text("SyncUpdatedTextView"));
             Assert.Equal("3 employees clocked in", app.Text("OthersClockedInStateTitle"));
@@ -63,6 +66,7 @@ namespace Fabric.Tests
 
             app.TakeEvents();
             app.Tap("menuSync");
+            app.Tap("menuGps");
             Application.NetworkConnected = false;
             app.Tap("StopOverrideImageButton");
             app.Tap("GoButtonTextView");
@@ -72,6 +76,10 @@ namespace Fabric.Tests
             Assert.Contains("analytics: event=Time Clock Screen, property=Override Button, value=Clock Out", events);
             Assert.Contains("analytics: event=Time Clock Screen, property=Go Button, value=Clock In Offline", events);
             Assert.Contains("analytics: event=Time Clock Screen, property=Others Clocked In Button, value=Tap", events);
+            Assert.True(events.Presented("ClockOut", "{\"override\":true}"));
+            Assert.True(events.Presented("ClockIn"));
+            Assert.True(events.Presented("ClockedInList"));
+            Assert.True(events.Presented("CurrentPosition"));
         }
 
         [Fact]
@@ -127,6 +135,7 @@ namespace Fabric.Tests
             app.Settings.SetString("yelpApiKey", "wrong");
             app.Tap("RestaurantsButton");
             Assert.True(app.WaitFor(() => app.Shows("NotAvailableTextView")));
+            Assert.Equal("Nearby places are not available", app.Text("NotAvailableTextView"));
             Assert.False(app.Shows("TitleTextView"));
         }
 

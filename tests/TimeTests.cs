@@ -42,7 +42,7 @@ namespace Fabric.Tests
         public void TimeCardShowsPunchedWeeksCachedAndOffline()
         {
             using var app = Apps.Start(_server, ApiServer.Alex);
-            app.Settings.SetLong("employeePermissions", 33554432L);
+            app.Settings.SetLong("employeePermissions", 33554432L | 64L);
             var weekStart = DateTime.Today.StartOfWeek(DayOfWeek.Sunday).AddDays(-14);
             Punch(ApiServer.Alex, weekStart.AddDays(1).AddHours(7), 2, 3);
             Punch(ApiServer.Alex, weekStart.AddDays(2).AddHours(7), 1);
@@ -50,7 +50,7 @@ namespace Fabric.Tests
 
             app.Open("TimeCardFragment");
             Assert.True(app.Shows("FeatureTitleTextView"));
-            for (int page = 0; page < 3; page++) app.Tap("Button");
+            for (int page = 0; page < 4; page++) app.Tap("Button");
             Assert.False(app.Shows("FeatureTitleTextView"));
             Assert.True(app.WaitFor(() => app.Find("PrevButton").Enabled));
             app.Tap("PrevButton");
@@ -59,13 +59,20 @@ namespace Fabric.Tests
             Assert.Equal(weekStart.ToString("MMM d"), app.Text("WeekText").Split(' ')[0] + " " + app.Text("WeekText").Split(' ')[1]);
             Assert.Equal("5h 0m", app.Text("RightHoursTextView", 1));
             app.Tap("HeaderView", 1);
+            Assert.False(app.Shows("LocationTextView"));
+            app.Tap("TotalHoursHeaderView");
             Assert.Equal("Main St Tower", app.Text("LocationTextView"));
             Assert.Equal("Framing", app.Text("CostCodeTextView"));
+            app.Tap("TotalHoursHeaderView");
+            Assert.False(app.Shows("LocationTextView"));
             app.Tap("NextButton");
             app.Tap("NextButton");
             Assert.False(app.Shows("NextButton"));
             app.Tap("PrevButton");
             app.Tap("PrevButton");
+            app.TakeEvents();
+            app.Tap("EmployeeButton");
+            Assert.True(app.TakeEvents().Presented("EmployeeChooser", "{\"SelectedGuids\":[\"" + ApiServer.Alex));
             app.Back();
 
             Punch(ApiServer.Alex, weekStart.AddDays(3).AddHours(7), 4);
@@ -90,9 +97,13 @@ namespace Fabric.Tests
             app.Tap("LeftTextView", friday);
             Assert.Equal("Concreto", app.Text("ScheduleCostCode"));
             Assert.Contains("River Bridge", app.Text("SchedulePlace"));
-            app.Tap("ClockInButton");
-            Assert.Equal("ScheduleFragment", app.Top.GetType().Name);
             app.TakeEvents();
+            app.Tap("ClockInButton");
+            app.Tap("EmployeeButton");
+            Assert.Equal("ScheduleFragment", app.Top.GetType().Name);
+            var events = app.TakeEvents();
+            Assert.True(events.Presented("ClockIn", "{\"jobsiteName\":\"River Bridge\""));
+            Assert.True(events.Presented("EmployeeChooser", "{\"returnEmployeeDetail\":true"));
 
             app.Tap("ShiftDetailsButton");
             Assert.Equal("ShiftDetailsFragment", app.Top.GetType().Name);

@@ -29,8 +29,8 @@ namespace Host
     /// <summary>
     /// Plays the Java host app's part: it calls the app through its NativeBridge, shows each screen
     /// in an activity of its own, routes the app's broadcasts (a present opens the screen, a dismiss
-    /// hands the result back to the presenting screen, a command is printed, a sign-in is answered)
-    /// and lets a person tap, type and draw on what is shown.
+    /// hands the result back to the presenting screen, a command is printed, a sign-in and a sync
+    /// are answered) and lets a person tap, type and draw on what is shown.
     /// </summary>
     public class AppHost : IDisposable
     {
@@ -283,6 +283,24 @@ namespace Host
             {
                 SignIn(data["pin"], data["viewModelId"]);
             }
+            else if (intent.Action == "command" && data.GetValueOrDefault("action") == "sync")
+            {
+                Sync();
+            }
+        }
+
+        /// <summary>
+        /// Sends the unsent collections as the host app's synchronizer does (here it only counts
+        /// them), marks them sent and tells the app that the sync is complete.
+        /// </summary>
+        private void Sync()
+        {
+            var xml = Bridge.GetUnsentSessionXml("example-host", Bridge.LibraryVersion, "Example host");
+            Log($"sync: sending {xml.Split("<session ").Length - 1} sessions ({Encoding.UTF8.GetByteCount(xml)} bytes)");
+            Bridge.SetSessionsSent();
+            var complete = new Intent();
+            complete.SetAction("com.mitato.mobile.net.Synchronizer.COMPLETE");
+            Application.Context.SendBroadcast(complete);
         }
 
         /// <summary>
@@ -305,7 +323,7 @@ namespace Host
             settings.SetGuid(UserSettingsKeys.CloudServiceCompanyId, _seed.GetProperty("companyId").GetGuid());
             settings.SetString(UserSettingsKeys.InstallId, "example-host");
             settings.SetString(UserSettingsKeys.EmployeeName, employee.GetProperty("firstName").GetString() + " " + employee.GetProperty("lastName").GetString());
-            settings.SetInt(UserSettingsKeys.EmployeeLanguage, employee.GetProperty("languageId").GetInt32());
+            settings.SetInt(UserSettingsKeys.EmployeeLanguage, employee.TryGetProperty("languageId", out var language) ? language.GetInt32() : 0);
             Log($"signed in as {settings.GetString(UserSettingsKeys.EmployeeName, null)}");
         }
 

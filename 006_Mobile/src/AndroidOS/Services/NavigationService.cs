@@ -50,6 +50,13 @@ namespace Mobile.AndroidOS.Services
 				case Screen.ReportedByPicker:
 				case Screen.TeamListPicker:
                 case Screen.ShiftDetails:
+				case Screen.ClockIn:
+				case Screen.ClockOut:
+				case Screen.ClockedInList:
+				case Screen.CurrentPosition:
+				case Screen.EmployeeChooser:
+				case Screen.Help:
+				case Screen.JobClock:
 					// Native pages
 					PresentNatively(viewModelId, screen, extras);
 					break;
