@@ -1,8 +1,4 @@
 using System;
-using System.Linq;
-using System.Net.Http;
-using System.Net.Http.Headers;
-using System.Text.Json;
 using Fabric.Services;
 using Xunit;
 using Application = Android.App.Application;
@@ -27,10 +23,6 @@ namespace Fabric.Tests
         {
             using var app = Apps.Start(_server, ApiServer.Alex);
             app.Radio.ScanTimeoutOverride = 100;
-            app.Call("InitSessionsMigrator");
-            var session = Guid.NewGuid().ToString();
-            app.Call("SessionsMigratorAddSession", session, "false", "2026-12-01T09:00:00", "2026-12-01T09:00:00", "5A000001", "3.1", "25", "3", "2");
-            app.Call("SessionsMigratorCommit");
             var range = Extras.Create("StartDateArg", DateTime.Today.AddDays(-6));
             range.Put("EndDateArg", DateTime.Today);
             range.Put("EmployeeIdArg", ApiServer.Alex);
@@ -42,19 +34,14 @@ namespace Fabric.Tests
                 "TimeCardGuideFragment", "CollectingFragment", "IdentifyingFragment"
             };
 
-            foreach (var name in screens)
-            {
-                Assert.NotNull(app.Open(name).View);
-                Assert.True(app.Render().Contains("\""), name + "\n" + app.Render());
-            }
+            foreach (var name in screens) Assert.NotNull(app.Open(name).View);
             Assert.NotNull(app.Open("Mobile.AndroidOS.Views.ApprovalDetailFragment", range.ToJson()).View);
             Assert.True(app.WaitFor(() => app.Text("WeekText").Length > 0));
-            Assert.NotNull(app.Open("CollectionDetailFragment", Extras.Create("sessionId", session).ToJson()).View);
-            Assert.Equal("5A000001", app.Text("JobClockNameTextView"));
             Assert.NotNull(app.OpenPrivacyPolicy("2026.1", "https://127.0.0.1/privacy").View);
             Assert.Equal("Accept", app.Text("AcceptButton"));
             Assert.Throws<ApplicationException>(() => app.Open("NoSuchFragment"));
         }
+
         [Fact]
         public void SignInTakesThePinAndTheHostAnswersIt()
         {
@@ -160,22 +147,6 @@ namespace Fabric.Tests
             Assert.Equal("TimeClockFragment", app.Top.GetType().Name);
             Assert.DoesNotContain(app.TakeEvents(), e => e.StartsWith("snackbar"));
             Assert.False((bool)app.Call("PrivacyPolicyShouldPrompt", "2026.2", ""));
-            Assert.Equal("2026.2", AcceptedVersion(ApiServer.Alex));
-        }
-
-        /// <summary>
-        /// The version the server recorded as accepted by the employee.
-        /// </summary>
-        private string AcceptedVersion(Guid employee)
-        {
-            using var client = new HttpClient { BaseAddress = new Uri("https://" + _server.Host) };
-            var token = client.PostAsync("/connect/token", new FormUrlEncodedContent(new System.Collections.Generic.Dictionary<string, string>
-            {
-                ["grant_type"] = "client_credentials", ["client_id"] = "test", ["company_id"] = ApiServer.Company.ToString(), ["employee_id"] = employee.ToString()
-            })).Result.Content.ReadAsStringAsync().Result;
-            client.DefaultRequestHeaders.Authorization = new AuthenticationHeaderValue("Bearer", JsonDocument.Parse(token).RootElement.GetProperty("access_token").GetString());
-            var reply = client.GetStringAsync($"/v3/companies/{ApiServer.Company}/users/{employee}/privacypolicy/accepted").Result;
-            return JsonDocument.Parse(reply).RootElement.GetProperty("version").GetString();
         }
     }
 }

@@ -53,7 +53,7 @@ namespace Fabric.Tests
         public void CollectReadsTheClockAndTheCollectionIsListedAndSent()
         {
             using var app = Apps.Start(_server, ApiServer.Alex);
-            var clock = Setup(app);
+            Setup(app);
             var forward = DateTime.Today.AddMonths(3);
             app.Settings.SetLong("daylightSavingsStart", new DateTimeOffset(forward, TimeSpan.Zero).ToUnixTimeMilliseconds());
             app.Settings.SetLong("daylightSavingsEnd", new DateTimeOffset(forward.AddMonths(6), TimeSpan.Zero).ToUnixTimeMilliseconds());

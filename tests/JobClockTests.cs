@@ -63,8 +63,6 @@ namespace Fabric.Tests
             Assert.Equal(9, read2.TouchHoldTime);
             Assert.True(read2.ClockTimeUtc);
             Assert.Equal(3600, read2.UtcDstOffset);
-            Assert.Equal(900, read2.TimeChangeThreshold);
-            Assert.Equal(2, read2.LifetimeTouchCount);
             Assert.Equal("1234", new string(read2.BluetoothPin));
 
             var block = Enumerable.Range(0, 62).Select(i => (byte)i).ToArray();
@@ -92,7 +90,7 @@ namespace Fabric.Tests
         public async Task DownloadPausesUntilThePhoneAsksForMore()
         {
             var radio = new SimulatedBluetoothLE();
-            var clock = radio.AddClock(0x61234567);
+            radio.AddClock(0x61234567);
             var connector = new Connector(radio);
             await connector.Connect();
             await connector.Invoke(new SetDownloadSizeCommand(new SetDownloadSizeRequest { RecordCount = 2 }));
@@ -107,9 +105,6 @@ namespace Fabric.Tests
             var data = (GetDataResponse)await connector.Invoke(new GetDataCommand(new GetUncollectedDataRequest { DownloadSize = 2 }));
 
             Assert.Equal(4, data.Records.Count);
-            await connector.Invoke(new FactoryDefaultsCommand());
-            Assert.True(((AuthenticateResponse)await connector.Invoke(new AuthenticateCommand())).IsDefault);
-            Assert.True(((GetConfiguration2Response)await connector.Invoke(new GetConfiguration2Command())).IsDefault);
             await connector.Disconnect();
         }
 

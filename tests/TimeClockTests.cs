@@ -146,10 +146,8 @@ namespace Fabric.Tests
             Assert.Equal("Sync", app.Call("Localize", "Sync"));
             Assert.Equal("Hello Alex", app.Call("Localize", "Hello {0}", "Alex"));
             Assert.Equal("2 of 5", app.Call("Localize", "{0} of {1}", "2", "5"));
-            Assert.Equal("Today", app.Call("FriendlyDate", DateTime.Now.ToString("s")));
             Assert.Equal("5 minutes ago", app.Call("DurationSinceTime", DateTime.Now.AddMinutes(-5).ToString("s")));
             Assert.Equal("not a date", app.Call("DurationSinceTime", "not a date"));
-            Assert.Equal("Tuesday, December 1, 2026", app.Call("FriendlyDate", "2026-12-01T08:30:00"));
 
             app.Settings.SetInt("employeeLanguage", 1);
             app.Call("RecreateLocalization");

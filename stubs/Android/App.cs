@@ -18,7 +18,6 @@ namespace Android.App
 {
     public enum Result
     {
-        Canceled = 0,
         Ok = -1
     }
 
@@ -76,11 +75,7 @@ namespace Android.App
 
         public View FindViewById(int id) => _content.FindViewById(id);
 
-        public Result ResultCode { get; private set; } = Result.Canceled;
-
         public Content.Intent ResultData { get; private set; }
-
-        public bool IsFinishing { get; private set; }
 
         /// <summary>
         /// Raised when the activity finishes, so its result can be handed back.
@@ -89,13 +84,11 @@ namespace Android.App
 
         public void SetResult(Result resultCode, Content.Intent data)
         {
-            ResultCode = resultCode;
             ResultData = data;
         }
 
         public void Finish()
         {
-            IsFinishing = true;
             Finished?.Invoke(this, EventArgs.Empty);
         }
 
@@ -115,9 +108,7 @@ namespace Android.Views
 
     public class Window
     {
-        public SoftInput SoftInputMode { get; private set; }
-
-        public void SetSoftInputMode(SoftInput mode) => SoftInputMode = mode;
+        public void SetSoftInputMode(SoftInput mode) { }
     }
 
     public interface IWindowManager : Runtime.IJavaObject
@@ -253,21 +244,17 @@ namespace Android.Content
 
         public Net.Uri Data { get; private set; }
 
-        public string Package { get; private set; }
-
-        public ActivityFlags Flags { get; private set; }
-
         public Bundle Extras { get; private set; }
 
         public Intent SetAction(string action) { Action = action; return this; }
 
         public Intent SetData(Net.Uri data) { Data = data; return this; }
 
-        public Intent SetPackage(string package) { Package = package; return this; }
+        public Intent SetPackage(string package) => this;
 
-        public Intent SetFlags(ActivityFlags flags) { Flags = flags; return this; }
+        public Intent SetFlags(ActivityFlags flags) => this;
 
-        public Intent AddFlags(ActivityFlags flags) { Flags |= flags; return this; }
+        public Intent AddFlags(ActivityFlags flags) => this;
 
         public Intent PutExtra(string name, string value)
         {

@@ -84,10 +84,9 @@ namespace Android.Graphics
         public bool AntiAlias { get; set; }
         public Join StrokeJoin { get; set; }
         public float StrokeWidth { get; set; } = 1;
-        public Style PaintStyle { get; private set; }
         public ColorFilter ColorFilter { get; private set; }
 
-        public void SetStyle(Style style) => PaintStyle = style;
+        public void SetStyle(Style style) { }
 
         public ColorFilter SetColorFilter(ColorFilter filter) => ColorFilter = filter;
 

@@ -211,13 +211,9 @@ namespace Android.Support.V7.App
 
     public class ActionBar : Java.Lang.Object
     {
-        public bool DisplayHomeAsUpEnabled { get; private set; }
+        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) { }
 
-        public Drawable HomeAsUpIndicator { get; private set; }
-
-        public void SetDisplayHomeAsUpEnabled(bool showHomeAsUp) => DisplayHomeAsUpEnabled = showHomeAsUp;
-
-        public void SetHomeAsUpIndicator(Drawable indicator) => HomeAsUpIndicator = indicator;
+        public void SetHomeAsUpIndicator(Drawable indicator) { }
     }
 
     public class AlertDialog : Java.Lang.Object

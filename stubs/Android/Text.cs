@@ -112,8 +112,7 @@ namespace Android.Text.Style
 
     public class RelativeSizeSpan : CharacterStyle
     {
-        public RelativeSizeSpan(float proportion) { Proportion = proportion; }
-        public float Proportion { get; }
+        public RelativeSizeSpan(float proportion) { }
     }
 
     public abstract class ClickableSpan : CharacterStyle

@@ -66,11 +66,9 @@ namespace Android.Widget
 
         public Text.Method.IMovementMethod MovementMethod { get; set; }
 
-        public Color TextColor { get; private set; } = Color.Black;
+        public void SetTextColor(Color color) { }
 
-        public void SetTextColor(Color color) => TextColor = color;
-
-        public void SetTextColor(ColorStateList colors) => TextColor = colors.DefaultColor;
+        public void SetTextColor(ColorStateList colors) { }
 
         public TextPaint Paint { get; } = new TextPaint();
 

@@ -1,5 +1,5 @@
 // Stand-in for a job clock in range of the phone: it keeps its own state (clock, configurations,
-// custom blocks, daylight-saving setting, download size, keytab lock, touch records) and answers
+// custom blocks, daylight-saving setting, download size, touch records) and answers
 // the job clock protocol over the Nordic UART service, as the device does.
 using System;
 using System.Collections.Generic;
@@ -39,7 +39,6 @@ namespace BluetoothLE.Simulated
         private Dictionary<byte, byte[]> _customBlocks;
         private byte[] _daylightSavings;
         private int _downloadSize;
-        private byte _keytabLock;
         private int _lifetimeTouches;
 
         public SimulatedJobClock(uint deviceId)
@@ -116,7 +115,6 @@ namespace BluetoothLE.Simulated
                 _customBlocks = new Dictionary<byte, byte[]>();
                 _daylightSavings = Enumerable.Repeat((byte)0xFF, 12).ToArray();
                 _downloadSize = 0;
-                _keytabLock = 0;
                 _lifetimeTouches = 0;
             }
         }
@@ -256,7 +254,6 @@ namespace BluetoothLE.Simulated
                         Respond(_daylightSavings.ToArray());
                         break;
                     case 0x11:
-                        _keytabLock = request[1];
                         Respond();
                         break;
                     case 0x12:

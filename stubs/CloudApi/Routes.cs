@@ -164,14 +164,7 @@ namespace CloudApi
                 }));
             });
 
-            api.MapPost("/privacypolicy/accepted", (string userId, PrivacyAcceptance acceptance) =>
-            {
-                if (string.IsNullOrEmpty(acceptance?.Version)) return Results.BadRequest();
-                store.AcceptPrivacyPolicy(userId, acceptance.Version, acceptance.Date, acceptance.DeviceId);
-                return Results.Ok();
-            });
-
-            api.MapGet("/privacypolicy/accepted", (string userId) => new { version = store.AcceptedPrivacyPolicy(userId) });
+            api.MapPost("/privacypolicy/accepted", (PrivacyAcceptance acceptance) => string.IsNullOrEmpty(acceptance?.Version) ? Results.BadRequest() : Results.Ok());
 
             app.MapGet("/v3/businesses/search", (HttpRequest request, string term, string location, double? latitude, double? longitude, int? limit) =>
             {
@@ -262,10 +255,7 @@ namespace CloudApi
 
         public class PrivacyAcceptance
         {
-            public DateTime Date { get; set; }
             public string Version { get; set; }
-            public string App { get; set; }
-            public string DeviceId { get; set; }
         }
     }
 }

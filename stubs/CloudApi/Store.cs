@@ -30,7 +30,6 @@ namespace CloudApi
         private readonly List<TimeRecord> _records = new();
         private readonly Dictionary<(Guid, DateTime), bool> _approvals = new();
         private readonly HashSet<(Guid, DateTime)> _locks = new();
-        private readonly Dictionary<string, (string Version, DateTime Date, string DeviceId)> _privacy = new();
 
         public Store(Seed seed)
         {
@@ -178,16 +177,6 @@ namespace CloudApi
                 _approvals[(employeeId, periodStart)] = approve;
                 return "Success";
             }
-        }
-
-        public void AcceptPrivacyPolicy(string userId, string version, DateTime date, string deviceId)
-        {
-            lock (_lock) _privacy[userId] = (version, date, deviceId);
-        }
-
-        public string AcceptedPrivacyPolicy(string userId)
-        {
-            lock (_lock) return _privacy.TryGetValue(userId, out var accepted) ? accepted.Version : null;
         }
 
         /// <summary>Weekly shifts of the employee that start within the range.</summary>

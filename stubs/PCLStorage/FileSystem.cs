@@ -15,16 +15,11 @@ namespace PCLStorage
 
     public enum CreationCollisionOption
     {
-        GenerateUniqueName,
-        ReplaceExisting,
-        FailIfExists,
         OpenIfExists
     }
 
     public enum NameCollisionOption
     {
-        GenerateUniqueName,
-        ReplaceExisting,
         FailIfExists
     }
 
@@ -107,13 +102,6 @@ namespace PCLStorage
         public Task<IFile> CreateFileAsync(string desiredName, CreationCollisionOption option)
         {
             var path = System.IO.Path.Combine(_path, desiredName);
-            if (File.Exists(path))
-            {
-                if (option == CreationCollisionOption.FailIfExists) throw new IOException($"{path} exists");
-                if (option == CreationCollisionOption.ReplaceExisting) File.Delete(path);
-                if (option == CreationCollisionOption.GenerateUniqueName)
-                    path = System.IO.Path.Combine(_path, $"{System.IO.Path.GetFileNameWithoutExtension(desiredName)} ({Guid.NewGuid():N}){System.IO.Path.GetExtension(desiredName)}");
-            }
             if (!File.Exists(path)) File.WriteAllBytes(path, new byte[0]);
             return Task.FromResult<IFile>(new LocalFile(path));
         }
@@ -138,7 +126,7 @@ namespace PCLStorage
         public Task RenameAsync(string newName, NameCollisionOption collisionOption)
         {
             var target = System.IO.Path.Combine(System.IO.Path.GetDirectoryName(Path), newName);
-            File.Move(Path, target, collisionOption == NameCollisionOption.ReplaceExisting);
+            File.Move(Path, target);
             Path = target;
             return Task.CompletedTask;
         }

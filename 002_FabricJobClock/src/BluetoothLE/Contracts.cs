@@ -29,8 +29,6 @@ namespace Fabric.BluetoothLE.Core.Contracts
 
     public enum ScanMode
     {
-        LowPower,
-        Balanced,
         LowLatency
     }
 

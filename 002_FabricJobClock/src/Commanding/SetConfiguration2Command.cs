@@ -1,3 +1,4 @@
+using Fabric.BluetoothLE;
 
 namespace Fabric.JobClock.Commanding
 {

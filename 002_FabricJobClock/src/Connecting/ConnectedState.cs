@@ -1,6 +1,7 @@
 using System;
 using System.Threading.Tasks;
 using Fabric.Assertions;
+using Fabric.BluetoothLE.Core;
 using Fabric.BluetoothLE.Core.Contracts;
 using Fabric.BluetoothLE.Core.EventArgs;
 using Fabric.Extensions;

@@ -3,6 +3,7 @@ using System.Diagnostics;
 using System.Threading;
 using System.Threading.Tasks;
 using Fabric.Assertions;
+using Fabric.BluetoothLE.Core;
 using Fabric.BluetoothLE.Core.EventArgs;
 
 namespace Fabric.JobClock.Connecting

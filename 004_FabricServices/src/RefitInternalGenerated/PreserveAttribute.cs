@@ -25,7 +25,6 @@ namespace Fabric.Services.RefitInternalGenerated
     internal sealed class PreserveAttribute : Attribute
     {
         public bool AllMembers;
-        public bool Conditional;
     }
 #pragma warning restore
 }

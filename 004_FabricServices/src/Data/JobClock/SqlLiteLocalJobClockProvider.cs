@@ -106,8 +106,7 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 		// if we select more than one we're going to have to return something other than a Fabric.Model.DataObjects.JobClock or wrap
 		// it in some other object, tuple, etc.
 
-		// sqlite-net would bind a StringComparison argument as a query parameter, so the prefixes
-		// are matched with its plain StartsWith (LIKE).
+		// sqlite-net 1.11 makes StartsWith "substr(Serial, 1, n) = ?" and binds a StringComparison as the next "?".
 		return (record => record.Serial.StartsWith(serial1) || record.Serial.StartsWith(serial2));
 	}
 

@@ -10,8 +10,6 @@ namespace Fabric.Services.Data.Yelp
     {
         public IList<FoundBusiness> businesses { get; set; }
 
-        public int total { get; set; }
-
         internal class FoundBusiness
         {
             public string name { get; set; }

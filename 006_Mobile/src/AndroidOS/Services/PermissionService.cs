@@ -12,7 +12,7 @@ namespace Mobile.AndroidOS.Services
     internal class PermissionService : IPermissionService
     {
         /// <summary>
-        /// Only LocationWhenInUse is handled; any other value throws.
+        /// Only Location is handled; any other value throws.
         /// </summary>
         public bool HasPermission(Permission permission)
         {

@@ -170,7 +170,7 @@ namespace Mobile.AndroidOS.Views
             var itemHolder = (TimeCardItemViewHolder)holder;
             var itemView = itemHolder.TimeCardItemView;
             // false hides the problem icons on this screen; the day cards log their taps under the
-            // day-card feature.
+            // time card feature.
             itemView.Update(item, false, AnalyticsService.Feature.TimeCard);
         }
 
