@@ -1,6 +1,7 @@
 using System;
 using System.Threading;
 using System.Threading.Tasks;
+using AsyncSemaphore = System.Threading.SemaphoreSlim;
 
 namespace Mobile.Logging
 {
