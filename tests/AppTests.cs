@@ -110,8 +110,11 @@ namespace Fabric.Tests
             Assert.False(app.Find("ConnectApiUrlEdit").Enabled);
 
             app.Tap("StagingButton");
-            Assert.True(app.WaitFor(() => settings.GetString("environmentName", null) == "STAGE" && settings.GetString("connectApiUrl", null) == "api.staging.example"));
+            app.Back();
+            Assert.Equal("STAGE", settings.GetString("environmentName", null));
+            Assert.Equal("api.staging.example", settings.GetString("connectApiUrl", null));
             Assert.Equal(1, settings.GetInt("environmentId", -1));
+            app.Open("CloudSettingsFragment");
 
             app.Tap("CustomButton");
             Assert.True(app.Find("ConnectApiUrlEdit").Enabled);

@@ -59,6 +59,7 @@ namespace Fabric.Tests
             app.TakeEvents();
             app.Tap("SubmitButton");
             Assert.True(app.WaitFor(() => app.TakeEvents().Contains("snackbar: Unable to approve")));
+            Assert.True(app.WaitFor(() => !((dynamic)app.Top).IsBusyViewVisible));
             Assert.Equal("ApprovalSignatureFragment", app.Top.GetType().Name);
         }
 

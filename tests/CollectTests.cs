@@ -220,6 +220,10 @@ namespace Fabric.Tests
             var dataService = Ioc.Container.Resolve<IDataService>();
             Assert.Equal("Main St Tower", dataService.JobClock.Get("5A000001", DateTime.Today).LocationName);
             Assert.Equal("Maria Lopez", dataService.Keytab.Get(DateTime.Today)[Keytab]);
+            var replaced = new KeytabSetUpdater();
+            replaced.Add("0100000011223344", "2026-01-01T00:00:00", ApiServer.Alex.ToString(), "Alex Doe");
+            replaced.Commit();
+            Assert.False(dataService.Keytab.Get(DateTime.Today).ContainsKey(Keytab));
 
             new LiteDBJobClockSessionProvider().Add(new Session { Id = Guid.NewGuid(), Serial = "5A000010", Records = new System.Collections.Generic.List<Fabric.Model.DataObjects.Record>() });
             DatabaseMigrator.MigrateJobClockSession(Ioc.Container.Resolve<ISqliteDb>());

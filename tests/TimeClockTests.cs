@@ -63,6 +63,7 @@ namespace Fabric.Tests
             Assert.Equal("Clocked Out", app.Text("ClockStateTextView"));
             Assert.False(app.Shows("ElapsedTimeTextView"));
             Assert.True(app.WaitFor(() => DetailState(app) == ClockedInDetailState.Hidden));
+            Assert.False(app.Shows("LocTextView"));
 
             app.TakeEvents();
             app.Tap("menuSync");

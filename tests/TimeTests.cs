@@ -73,6 +73,7 @@ namespace Fabric.Tests
             app.TakeEvents();
             app.Tap("EmployeeButton");
             Assert.True(app.TakeEvents().Presented("EmployeeChooser", "{\"SelectedGuids\":[\"" + ApiServer.Alex));
+            app.Bridge.InvokeViewModelScreenDismissed(app.Top, "EmployeeChooser", "{\"employeeIds\":[],\"employeeNames\":[]}");
             app.Back();
 
             Punch(ApiServer.Alex, weekStart.AddDays(3).AddHours(7), 4);
@@ -110,7 +111,7 @@ namespace Fabric.Tests
             Assert.Equal("River Bridge", app.Text("LocationNameTextView"));
             Assert.Equal("2 River Rd", app.Text("LocationAddressLineTextView"));
             app.Tap("LocationDirectionsButton");
-            Assert.Contains(app.TakeEvents(), e => e.StartsWith("started activity: android.intent.action.VIEW geo:0,0?q=2 River Rd"));
+            Assert.Contains(app.TakeEvents(), e => e.StartsWith("started activity: android.intent.action.VIEW geo:0,0?q=2%20River%20Rd%20"));
             app.Back();
 
             app.Tap("ReloadButton");

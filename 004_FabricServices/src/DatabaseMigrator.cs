@@ -11,7 +11,7 @@ namespace Fabric.Services
     {
         /// <summary>
         /// Copies every stored session from the LiteDB file into SQLite, then removes the file so
-        /// the copy runs at most once.
+        /// the copy runs once; after a failure the file stays and the copy runs again.
         /// </summary>
         public static void MigrateJobClockSession(ISqliteDb sqliteDb)
         {
@@ -27,20 +27,13 @@ namespace Fabric.Services
                 foreach (Fabric.Model.DataObjects.Session session in liteDb.Get())
                     sqlitedb.Add(session);
 
-                return;
+                LogHost.Default.Error("DBMG:Deleting " + liteDb.DatabasePath);
+                File.Delete(liteDb.DatabasePath);
             }
             catch (Exception ex)
             {
-                // A failure is logged, not rethrown, and the file is still deleted, so sessions
-                // not yet copied are lost and never retried.
+                // A failure is logged, not rethrown; the file is kept so the copy is retried.
                 LogHost.Default.Error(ex, "DBMG:LiteDB Migration threw an exception.");
-            }
-            finally
-            {
-                LogHost.Default.Error("DBMG:Deleting " + liteDb.DatabasePath);
-                // Runs after success and after failure alike; if the delete itself throws, that
-                // exception reaches the caller.
-                File.Delete(liteDb.DatabasePath);
             }
         }
     }

@@ -367,6 +367,7 @@ namespace Fabric.ViewModels
 
         private void LoadCurrentPeriod()
         {
+            var shownPayPeriod = _selectedPayPeriod;
             _selectedPayPeriod = ApprovalPayPeriod.Current;
             IsLoading = true;
 
@@ -394,6 +395,8 @@ namespace Fabric.ViewModels
                     _navigationService.ShowSnackbar(str);
                 }
 
+                // The period shown before stays shown, and stays the one that approving changes.
+                _selectedPayPeriod = shownPayPeriod;
                 HasBusyOperationFailed = true;
                 IsLoading = false;
             },
@@ -412,6 +415,7 @@ namespace Fabric.ViewModels
         {
             _analyticsService.Custom(AnalyticsService.Feature.ApprovalSummary, AnalyticsService.Property.PayPeriodSelector, AnalyticsService.Value.CurrentToPrevious);
 
+            var shownPayPeriod = _selectedPayPeriod;
             _selectedPayPeriod = ApprovalPayPeriod.Previous;
             IsLoading = true;
 
@@ -433,6 +437,8 @@ namespace Fabric.ViewModels
                     _navigationService.ShowSnackbar(str);
                 }
 
+                // The period shown before stays shown, and stays the one that approving changes.
+                _selectedPayPeriod = shownPayPeriod;
                 HasBusyOperationFailed = true;
                 IsLoading = false;
             },

@@ -2,7 +2,9 @@ using Fabric.Services;
 using ReactiveUI;
 using System;
 using System.Collections.Generic;
+using System.Reactive;
 using System.Reactive.Linq;
+using System.Reactive.Subjects;
 
 namespace Fabric.ViewModels
 {
@@ -148,6 +150,7 @@ namespace Fabric.ViewModels
         private readonly IAnalyticsService _analyticsService;
         private readonly ISessionService _sessionService;
         private readonly IUserSettings _userSettings;
+        private readonly Subject<Unit> _unbinding = new Subject<Unit>();
 
         public CloudSettingsViewModel(IAnalyticsService analyticsService, ILocalizationService localizationService, ISessionService sessionService, IUserSettings userSettings)
             : base(localizationService, sessionService)
@@ -200,8 +203,8 @@ namespace Fabric.ViewModels
                }));
 
             // Saves the choice only after the index has held still for 800 ms, so quick scrolling
-            // through the list does not write every value passed.
-            O(this.WhenAnyValue(vm => vm.SelectedApiIndex).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
+            // through the list does not write every value passed; Unbind saves a pending one at once.
+            O(this.WhenAnyValue(vm => vm.SelectedApiIndex).TakeUntil(_unbinding).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
             {
                 _userSettings.SetInt("environmentId", v);
                 // Reads the property rather than v, so the saved name matches whatever is selected
@@ -240,7 +243,7 @@ namespace Fabric.ViewModels
             }));
 
             // text box
-            O(this.WhenAnyValue(vm => vm.ConnectApiUrl).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
+            O(this.WhenAnyValue(vm => vm.ConnectApiUrl).TakeUntil(_unbinding).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
             {
                 _userSettings.SetString("connectApiUrl", v);
                 if (this.SelectedApiIndex == CloudSettingsOptions.Other)
@@ -249,7 +252,7 @@ namespace Fabric.ViewModels
                 }
             }));
 
-            O(this.WhenAnyValue(vm => vm.CloudServiceUrl).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
+            O(this.WhenAnyValue(vm => vm.CloudServiceUrl).TakeUntil(_unbinding).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
             {
                 _userSettings.SetString("cloudServiceUrl", v);
                 if (this.SelectedApiIndex == CloudSettingsOptions.Other)
@@ -258,7 +261,7 @@ namespace Fabric.ViewModels
                 }
             }));
 
-            O(this.WhenAnyValue(vm => vm.IdentityServiceUrl).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
+            O(this.WhenAnyValue(vm => vm.IdentityServiceUrl).TakeUntil(_unbinding).DistinctUntilChanged().Throttle(TimeSpan.FromMilliseconds(ValueChangeWaitTimeMs)).Subscribe((v) =>
             {
                 _userSettings.SetString("identityServerUrl", v);
 
@@ -273,6 +276,7 @@ namespace Fabric.ViewModels
 
         public override void Unbind()
         {
+            _unbinding.OnNext(Unit.Default);
             base.Unbind();
         }
 

@@ -142,8 +142,14 @@ namespace Fabric.ViewModels
             }
             catch (Exception e)
             {
-                // Result codes match those handled by CollectViewModel: "cancel", "notFound",
-                // "fail" and "ok".
+                // Disconnects on any failure so the clock is not left connected. Result codes
+                // match those handled by CollectViewModel: "cancel", "notFound", "fail" and "ok".
+                if (_connector.IsConnected)
+                {
+                    Status = L("Disconnecting");
+                    await _connector.Disconnect();
+                }
+
                 if (e is ConnectCancelledException)
                 {
                     _navigationService.Dismiss(Id, Screen, Extras.Create("result", "cancel"));

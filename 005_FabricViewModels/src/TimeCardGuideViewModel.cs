@@ -171,10 +171,8 @@ namespace Fabric.ViewModels
             }
 
             // Change the button text for the last page
-            if (_featurePage == 3)
+            if (_featurePage == featurePages - 1)
             {
-                // Only reached with four pages, since with three the tap that makes this 3
-                // dismisses first.
                 ButtonText = L("Got it!");
             }
 

@@ -124,10 +124,10 @@ namespace Fabric.ViewModels
             }
             else
             {
-                // A saved selection takes priority. Without one, the existing list is kept, and
-                // only an empty list falls back to the signed-in employee.
+                // A saved, non-empty selection takes priority. Without one, the existing list is
+                // kept, and only an empty list falls back to the signed-in employee.
                 var ids = _persistentCache.GetGuids(EmployeeIdsKey);
-                if (ids != null)
+                if (ids != null && ids.Any())
                 {
                     _employees = ids.Select(i => new Employee { Id = i }).ToList();
                 }

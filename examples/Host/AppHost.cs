@@ -56,7 +56,7 @@ namespace Host
             _receiver = new Receiver(this);
             var filter = new IntentFilter();
             foreach (var action in new[] { "navigation", "command", "analytics" }) filter.AddAction(action);
-            Application.Context.RegisterReceiver(_receiver, filter);
+            Application.Context.RegisterReceiver(_receiver, filter, ReceiverFlags.NotExported);
             Snackbar.Shown += OnSnackbar;
             Application.ActivityStarted += OnActivityStarted;
         }

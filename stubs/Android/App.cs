@@ -139,6 +139,11 @@ namespace Android.Content
         NewTask = 0x10000000
     }
 
+    public enum ReceiverFlags
+    {
+        NotExported = 4
+    }
+
     public abstract class Context : Java.Lang.Object
     {
         public const string ConnectivityService = "connectivity";
@@ -181,7 +186,7 @@ namespace Android.Content
             }
         }
 
-        public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter)
+        public Intent RegisterReceiver(BroadcastReceiver receiver, IntentFilter filter, ReceiverFlags flags)
         {
             lock (Receivers) Receivers.Add((receiver, filter));
             return null;
@@ -412,6 +417,8 @@ namespace Android.Net
         private Uri(string text) { _text = text; }
 
         public static Uri Parse(string uriString) => new Uri(uriString);
+
+        public static string Encode(string s) => System.Uri.EscapeDataString(s);
 
         public override string ToString() => _text;
     }

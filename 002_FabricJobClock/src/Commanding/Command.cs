@@ -84,10 +84,10 @@ namespace Fabric.JobClock.Commanding
             for (var i = start; i < bytes.Length; i++)
                 _byteBuffer.Add(bytes[i]);
             
-            // With ResponseByteCount 0 this runs at once, even with an empty buffer. ProcessPacket
-            // then gets an empty array and marks the command complete as soon as the ack arrives.
+            // With ResponseByteCount 0 this runs as soon as the ack arrives, with an empty buffer.
+            // ProcessPacket then gets an empty array and marks the command complete.
             // Once IsComplete is set, later bytes stay in the buffer unprocessed.
-            while (_byteBuffer.Count >= ResponseByteCount && !IsComplete)
+            while ((_acked || !HasAck) && _byteBuffer.Count >= ResponseByteCount && !IsComplete)
             {
                 var packetBytes = new byte[ResponseByteCount];
                 Array.Copy(_byteBuffer.ToArray(), packetBytes, ResponseByteCount);

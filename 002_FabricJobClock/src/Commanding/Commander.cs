@@ -154,7 +154,7 @@ namespace Fabric.JobClock.Commanding
     }
 
     /// <summary>
-    /// Lets a command send extra bytes mid-exchange; on BLE the write is not awaited.
+    /// Lets a command send extra bytes mid-exchange; on BLE a failed write fails the command.
     /// </summary>
     private void Write(byte[] bytes)
     {
@@ -164,15 +164,15 @@ namespace Fabric.JobClock.Commanding
       }
       else
       {
-        _bluetooth.RunOnLEThread(() =>
+        _bluetooth.RunOnLEThread(async () =>
         {
           try
           {
-            _writeCharacteristic.WriteAsync(bytes);
+            if (!await _writeCharacteristic.WriteAsync(bytes)) throw new CharacteristicWriteException($"Error writing {bytes.Length}");
           }
           catch (Exception exception)
           {
-            _completionSource.TrySetException(exception);
+            _completionSource?.TrySetException(exception);
           }
         });
       }

@@ -34,7 +34,7 @@ namespace Fabric.JobClock.Connecting
 
       // Non-null only while setup runs; a lost connection during that window fails setup instead
       // of starting a second transition.
-      _stateCompleted = new TaskCompletionSource<bool>();
+      var stateCompleted = _stateCompleted = new TaskCompletionSource<bool>();
       _context.BluetoothLE.Adapter.DeviceConnectionLost += AdapterDeviceConnectionLost;
 
       try
@@ -66,12 +66,12 @@ namespace Fabric.JobClock.Connecting
               await _commander.Start(_context.BluetoothLE, updateCharacteristic, writeCharacteristic);
             }
 
-            _stateCompleted.TrySetResult(true);
+            stateCompleted.TrySetResult(true);
           }
           catch (Exception exception)
           {
 
-            _stateCompleted.TrySetException(exception);
+            stateCompleted.TrySetException(exception);
           }
         });
 

@@ -27,13 +27,12 @@ namespace Fabric.JobClock.Connecting
       
       _stateCompleted = new TaskCompletionSource<bool>();
 
-      // After 60000 ms the wait fails with ConnectFailedException even if attempts are still
-      // running.
+      // After 60000 ms the wait ends as a failed connect even if attempts are still running.
       var adapterConnectionTimer = new CancellationTokenSource(60000);
       adapterConnectionTimer.Token.Register(() =>
       {
         // state timer reached
-        _stateCompleted.TrySetException(new ConnectFailedException());
+        _stateCompleted.TrySetResult(false);
       });
 
       _context.BluetoothLE.Adapter.DeviceConnected += AdapterDeviceConnected;

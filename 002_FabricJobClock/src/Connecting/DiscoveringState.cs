@@ -76,8 +76,7 @@ namespace Fabric.JobClock.Connecting
       Trace.Message("Discovery cancelled");
 
       await _context.BluetoothLE.Adapter.StopScanningForDevicesAsync();
-      // SetCanceled throws if discovery has already completed.
-      _stateCompleted.SetCanceled();
+      _stateCompleted.TrySetCanceled();
     }
 
     public override Task Connect()
@@ -99,11 +98,10 @@ namespace Fabric.JobClock.Connecting
     {
       Trace.Message($"Discovered: '{e.Device}' ({e.Device.Rssi} db)");
 
-      if (DeviceNameLooksLikeJobClock(e.Device.Name))
+      if (DeviceNameLooksLikeJobClock(e.Device.Name) && !_stateCompleted.Task.IsCompleted)
       {
         _context.BluetoothLE.Adapter.StopScanningForDevicesAsync().Forget();
         _context.Device = e.Device;
-        // SetResult throws if a second matching device arrives before the handlers are removed.
         _stateCompleted.SetResult(true);
 
       }

@@ -11,8 +11,8 @@ namespace Mobile.Sync
 	public static class JobClockSessionHelper
 	{
 		/// <summary>
-		/// Runs only if the old database file exists. Deleting that file in finally means the
-		/// migration is never attempted again.
+		/// Runs only if the old database file exists. That file is deleted once every record is
+		/// copied, so a failed migration is attempted again.
 		/// </summary>
 		public static void MigrateLiteDBtoSqlite()
 		{
@@ -33,17 +33,13 @@ namespace Mobile.Sync
 					i++;
 				}
 				LogHost.Default.Info($"JCSH:Migrated {i} records OK.");
+				File.Delete(oldProvider.DatabasePath);
 			}
 			catch (Exception e)
 			{
 				LogHost.Default.Info($"JCSH:Migrate failed after record {i}.");
 				LogHost.Default.Info("JCSH:MigrateLiteDBToSqlite threw an exception: " + e.GetType().Name + ":" +
 				                     e.Message + "\n" + e.StackTrace);
-			}
-			finally
-			{
-				// Always, even if we fail, mark migration as done by removing the old database file.
-				File.Delete(oldProvider.DatabasePath);
 			}
 		}
 	}

@@ -36,7 +36,7 @@ namespace Mobile.AndroidOS
 
         #region Overrides
 
-        public override int Opacity => -1;
+        public override int Opacity => -3;
 
         public override void SetAlpha(int alpha) { }
 

@@ -21,13 +21,13 @@ namespace Fabric.Services.Data.Approval
 
         public async Task<PayPeriodSummary> CurrentSummary(Guid userId, Guid employeeId)
         {
-            var response = await TimeCardSummary(userId, userId, ApprovalPayPeriod.Current);
+            var response = await TimeCardSummary(userId, employeeId, ApprovalPayPeriod.Current);
             return FromSummaryResponseDto(response, ApprovalPayPeriod.Current);
         }
 
         public async Task<PayPeriodSummary> PreviousSummary(Guid userId, Guid employeeId)
         {
-            var response = await TimeCardSummary(userId, userId, ApprovalPayPeriod.Previous);
+            var response = await TimeCardSummary(userId, employeeId, ApprovalPayPeriod.Previous);
             return FromSummaryResponseDto(response, ApprovalPayPeriod.Previous);
         }
 

@@ -30,7 +30,7 @@ namespace Fabric.Services.Data.EmployeeState
                 var apiClient = new HttpClient(new HttpLoggingHandler()) { BaseAddress = _apiUrlService.ResolveUrl() };
                 // The "s" format drops fractional seconds and any offset, so latestDateTime is
                 // sent without time-zone information whatever its Kind.
-                return await RestService.For<IApiService>(apiClient, settings).Get(auth, companyId, employeeId, employeeId, latestDateTime.ToString("s"));
+                return await RestService.For<IApiService>(apiClient, settings).Get(auth, companyId, _sessionService.CurrentSession.EmployeeId, employeeId, latestDateTime.ToString("s"));
             });
         }
     }

@@ -49,11 +49,12 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 			{
 				db.Rebuild();
 			}
+			throw;
 		}
 	}
 
 	/// <summary>
-	/// For each location key, the first stored record for that location is removed, then every
+	/// For each location key, the stored records for that location are removed, then every
 	/// record in the value arrays is upserted.
 	/// </summary>
 	public void Update(IDictionary<Guid, Fabric.Model.DataObjects.JobClock[]> jobClocks)
@@ -68,12 +69,8 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 
 				foreach (var locationId in jobClocks.Keys)
 				{
-					// Only the first match per location is deleted, so older records of that
-					// location that are not overwritten by the upsert stay stored.
-					var record = col.Find(x => x.LocationId == locationId).FirstOrDefault();
-					if (record != null)
+					if (col.DeleteMany(x => x.LocationId == locationId) > 0)
 					{
-						col.Delete(record.Serial);
 						LogHost.Default.Debug($"JLDP:DeleteJC:{locationId}");
 					}
 				}
@@ -99,6 +96,7 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 			{
 				db.Rebuild();
 			}
+			throw;
 		}
 	}
 

@@ -48,6 +48,7 @@ namespace Fabric.Services.Data.Keytab
                 {
                     db.Rebuild();
                 }
+                throw;
             }
         }
 
@@ -78,6 +79,7 @@ namespace Fabric.Services.Data.Keytab
                 {
                     db.Rebuild();
                 }
+                throw;
             }
         }
     }

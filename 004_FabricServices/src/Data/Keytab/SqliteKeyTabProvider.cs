@@ -24,11 +24,11 @@ namespace Fabric.Services.Data.Keytab
         }
 
         /// <summary>
-        /// Same write as Update: insert-or-replace per set, so stored sets missing from the input
-        /// remain. Only the log lines differ.
+        /// Replaces the stored sets: the rows are cleared, then each set is written as Update does.
         /// </summary>
         public void Set(Dictionary<string, Model.DataObjects.KeytabSet> keytabSets)
         {
+            Db.Delete<KeyTabSetRecord>(r => true);
             InsertOrUpdate(keytabSets, set => Splat.LogHost.Default.Debug($"KLDP:Insert:{set}"));
             Splat.LogHost.Default.Info($"KLDP:Insert:{keytabSets.Count}");
         }

@@ -81,15 +81,15 @@ namespace Fabric.Services.Data.Punch
                         // Only do the call if there are punches to process.   
                         if (punchList.Count > 0)
                         {
-                            // The range runs from the earliest Start to the latest Stop over all
-                            // entries, including those that added no punch. Each employee appears
-                            // once even with several entries.
+                            // The range runs from the earliest to the latest set time over all
+                            // entries; an unset Start or Stop counts as the entry's other time. Each
+                            // employee appears once even with several entries.
                             var punchRequest = new PunchRequestTra2
                             {
                                 employeeIds = request.GetEntries().Select(e => e.EmployeeId).Distinct().ToList(),
                                
-                                startDate = request.GetEntries().Min(s => s.Start).ToString("yyyy-MM-dd"),
-                                endDate = request.GetEntries().Max(s => s.Stop).ToString("yyyy-MM-dd"),                              
+                                startDate = request.GetEntries().Min(s => s.Start != DateTime.MinValue ? s.Start : s.Stop).ToString("yyyy-MM-dd"),
+                                endDate = request.GetEntries().Max(s => s.Stop != DateTime.MinValue ? s.Stop : s.Start).ToString("yyyy-MM-dd"),                              
                                 creates = punchList
                             };
 

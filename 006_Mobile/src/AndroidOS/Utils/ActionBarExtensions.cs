@@ -16,9 +16,10 @@ namespace Mobile.AndroidOS.Utils
 		{
 			actionBar.SetDisplayHomeAsUpEnabled(true);
 
-			var cancelIcon = ResourcesCompat.GetDrawable(resources, Resource.Drawable.ic_close_24p, null);
-			// Mutate keeps the tint from spreading to other users of the same drawable resource.
-			DrawableCompat.SetTint(DrawableCompat.Wrap(cancelIcon).Mutate(), ResourcesCompat.GetColor(resources, Android.Resource.Color.White, null));
+			// Mutate keeps the tint from spreading to other users of the same drawable resource; the
+			// wrapped drawable, which carries the tint, is the one shown.
+			var cancelIcon = DrawableCompat.Wrap(ResourcesCompat.GetDrawable(resources, Resource.Drawable.ic_close_24p, null)).Mutate();
+			DrawableCompat.SetTint(cancelIcon, ResourcesCompat.GetColor(resources, Android.Resource.Color.White, null));
 			actionBar.SetHomeAsUpIndicator(cancelIcon);
 		}
 	}

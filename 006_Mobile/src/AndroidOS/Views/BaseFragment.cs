@@ -306,9 +306,11 @@ namespace Mobile.AndroidOS.Views
             }
             else
             {
-                // On failure the overlay is only hidden: no animation runs, so it stays attached,
-                // completion is never invoked and _busyView is not cleared.
+                // On failure no check mark is shown: the overlay is hidden and removed at once.
                 _busyView.Visibility = ViewStates.Gone;
+                ((ViewGroup)View.RootView).RemoveView(_busyView);
+                completion?.Invoke(false);
+                _busyView = null;
             }
         }
 

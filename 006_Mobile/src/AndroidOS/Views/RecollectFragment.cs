@@ -59,6 +59,12 @@ namespace Mobile.AndroidOS.Views
 			B(this.BindCommand(ViewModel, vm => vm.RecollectCommand, v => v.RecollectButton));
 			B(this.BindCommand(ViewModel, vm => vm.DetailsCommand, v => v.DetailsButton));
 
+			// ToArray takes the range choices as they are at bind time. Spinner positions index
+			// into this array. The adapter is set first, since setting it resets the selection.
+			ArrayAdapter<string> dataAdapter = new ArrayAdapter<string>(this.Context, Android.Resource.Layout.SimpleSpinnerItem, Android.Resource.Id.Text1, ViewModel.RangeChoices.ToArray());
+			dataAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
+			DateRangeSpinner.Adapter = dataAdapter;
+
 			// Selection
 			B(ViewModel.WhenAnyValue(x => x.SelectedRange).Subscribe((obj) =>
 			{
@@ -71,12 +77,6 @@ namespace Mobile.AndroidOS.Views
 			{
 				ViewModel.SelectedRange = e.Position;
 			};
-
-			// ToArray takes the range choices as they are at bind time. Spinner positions index
-			// into this array.
-			ArrayAdapter<string> dataAdapter = new ArrayAdapter<string>(this.Context, Android.Resource.Layout.SimpleSpinnerItem, Android.Resource.Id.Text1, ViewModel.RangeChoices.ToArray());
-			dataAdapter.SetDropDownViewResource(Android.Resource.Layout.SimpleSpinnerDropDownItem);
-			DateRangeSpinner.Adapter = dataAdapter;
 		}
 		[Export("viewModelId")]
 		public override string ViewModelId()

@@ -144,11 +144,10 @@ namespace Mobile.AndroidOS.Views
                     AnimationUtility.AnimateRotateLeft(collapseImage, 180, collapseImage.Width, collapseImage.Height);
                 }
 
-                // Visibility is set only by this tap. A freshly inflated record leaves the detail
-                // section in whatever state the layout defines, even if timeRecord.IsExpanded is
-                // true.
                 hoursDetailLayout.Visibility = timeRecord.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
             };
+            // A freshly inflated record shows its details as the record last left them.
+            view.FindViewById<LinearLayout>(Resource.Id.HourDetailLayout).Visibility = timeRecord.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
 
             ImageView problemView = view.FindViewById<ImageView>(Resource.Id.ProblemsIcon);
             // Shown only when the screen allows problem icons and this record has problems.

@@ -393,8 +393,7 @@ namespace Mobile.AndroidOS.Views
 
             // The reverse of the expand slide: it starts TopLayout.Height below and ends one panel
             // height above. FillAfter keeps the panel at that end offset rather than snapping
-            // back. Visibility stays Visible, so the panel is moved out of place, not removed from
-            // layout.
+            // back, and the panel is hidden when the slide ends.
             var
                     // create an animation that moves up the entire height of the tiny view we just unwrapped..
                     animate = new TranslateAnimation(Dimension.Absolute, 0,
@@ -405,7 +404,11 @@ namespace Mobile.AndroidOS.Views
                     {Duration = 250, FillAfter = true};
 
             // Collapsed is reached only when the animation ends, which mirrors the expand path.
-            animate.AnimationEnd += (s, e) => { ViewModel.ClockedInDetailState = ClockedInDetailState.Hidden; };
+            animate.AnimationEnd += (s, e) =>
+            {
+                TimeDetailsLayout.Visibility = ViewStates.Gone;
+                ViewModel.ClockedInDetailState = ClockedInDetailState.Hidden;
+            };
 
             TimeDetailsLayout.StartAnimation(animate);
         }

@@ -15,9 +15,8 @@ namespace Fabric.Android.Services
 
         public void GetDirectionsTo(string address)
         {
-            // The address is placed into the geo query as it stands, with no encoding; 0,0 means
-            // no fixed centre.
-            var gmmIntentUri = global::Android.Net.Uri.Parse($"geo:0,0?q={address}");
+            // The address is encoded into the geo query; 0,0 means no fixed centre.
+            var gmmIntentUri = global::Android.Net.Uri.Parse($"geo:0,0?q={(global::Android.Net.Uri.Encode(address))}");
             var mapIntent = new Intent(Intent.ActionView, gmmIntentUri);
             mapIntent.SetFlags(ActivityFlags.NewTask);
 

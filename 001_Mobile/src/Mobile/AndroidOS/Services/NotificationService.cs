@@ -50,7 +50,7 @@ namespace Mobile.AndroidOS.Services
             intentFilter.AddAction(notificationName);
 
             var receiver = new LocalBroadcastReceiver(handler);
-            Application.Context.RegisterReceiver(receiver, intentFilter);
+            Application.Context.RegisterReceiver(receiver, intentFilter, ReceiverFlags.NotExported);
 
             var key = Guid.NewGuid();
             _receivers[key] = receiver;
