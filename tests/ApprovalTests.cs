@@ -39,6 +39,17 @@ namespace Fabric.Tests
             app.Tap("ApproveButton");
             Assert.True(app.WaitFor(() => app.Text("ApprovalStatusText") == "Unapproved"));
 
+            app.Settings.SetString("connectApiUrl", "127.0.0.1:1");
+            app.Tap("PrevButton");
+            Assert.True(app.WaitFor(() => app.TakeEvents().Contains("snackbar: There was a problem, try again.")));
+            app.Settings.SetString("connectApiUrl", _server.Host);
+            app.Tap("ApproveButton");
+            Assert.True(app.WaitFor(() => app.Text("ApprovalStatusText") == "Approved"));
+            app.Open("ApprovalSummaryFragment");
+            Assert.True(app.WaitFor(() => app.Text("ApprovalStatusText") == "Approved"));
+            app.Tap("ApproveButton");
+            Assert.True(app.WaitFor(() => app.Text("ApprovalStatusText") == "Unapproved"));
+
             var current = app.Text("WeekText");
             app.Tap("PrevButton");
             Assert.True(app.WaitFor(() => app.Text("WeekText") != current && app.Shows("NextButton")));

@@ -74,6 +74,7 @@ namespace Fabric.Tests
             app.Tap("EmployeeButton");
             Assert.True(app.TakeEvents().Presented("EmployeeChooser", "{\"SelectedGuids\":[\"" + ApiServer.Alex));
             app.Bridge.InvokeViewModelScreenDismissed(app.Top, "EmployeeChooser", "{\"employeeIds\":[],\"employeeNames\":[]}");
+            Assert.True(app.WaitFor(() => app.Find("PrevButton").Enabled));
             app.Back();
 
             Punch(ApiServer.Alex, weekStart.AddDays(3).AddHours(7), 4);
