@@ -122,11 +122,13 @@ namespace Mobile.AndroidOS.Views
         private void ConfigureRecordView(View view, TimeCardItemRecord timeRecord)
         {
             RelativeLayout hoursHeaderView = view.FindViewById<RelativeLayout>(Resource.Id.TotalHoursHeaderView);
+            LinearLayout hoursDetailLayout = view.FindViewById<LinearLayout>(Resource.Id.HourDetailLayout);
+            // A freshly inflated record shows its details as the record last left them.
+            hoursDetailLayout.Visibility = timeRecord.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
             // The handler captures this view and this record. Since record views are rebuilt
             // rather than reused, a handler never fires for the wrong record.
             hoursHeaderView.Click += (sender, e) =>
             {
-                LinearLayout hoursDetailLayout = view.FindViewById<LinearLayout>(Resource.Id.HourDetailLayout);
                 ImageView collapseImage = view.FindViewById<ImageView>(Resource.Id.CollapseImage);
 
                 // Expanding logs a tap event and collapsing does not, the same as the day header.
@@ -146,8 +148,6 @@ namespace Mobile.AndroidOS.Views
 
                 hoursDetailLayout.Visibility = timeRecord.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
             };
-            // A freshly inflated record shows its details as the record last left them.
-            view.FindViewById<LinearLayout>(Resource.Id.HourDetailLayout).Visibility = timeRecord.IsExpanded ? ViewStates.Visible : ViewStates.Gone;
 
             ImageView problemView = view.FindViewById<ImageView>(Resource.Id.ProblemsIcon);
             // Shown only when the screen allows problem icons and this record has problems.
