@@ -38,7 +38,6 @@ namespace Fabric.JobClock
             foreach (var hexValue in hexValues)
             {
                 int value = Convert.ToInt32(hexValue, 16);
-                var stringValue = char.ConvertFromUtf32(value);
                 char character = (char)value;
                 str.Append(character);
             }

@@ -45,7 +45,7 @@ namespace Fabric.JobClock.Connecting
         {
           try
           {
-            Trace.Message($"Connecting to: {_context.Device.Name} (attempt #{retry + 1} of {3})");
+            Trace.Message($"Connecting to: {_context.Device.Name} (attempt #{retry + 1} of 3)");
             await _context.Adapter.ConnectToDeviceAsync(_context.Device);
             // Success here does not complete the wait; only the adapter's DeviceConnected event
             // does.

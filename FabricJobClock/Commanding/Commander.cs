@@ -80,7 +80,7 @@ namespace Fabric.JobClock.Commanding
       _command = command;
 
       if (_command is ICommandWithWriter commandWithWriter)
-        commandWithWriter.SetWriter(new Action<byte[]>(Write));
+        commandWithWriter.SetWriter(Write);
 
       _completionSource = new TaskCompletionSource<bool>();
 
@@ -127,7 +127,7 @@ namespace Fabric.JobClock.Commanding
             {
               int length = commandBytes.Length - i < 20 ? commandBytes.Length - i : 20;
               var result = await _writeCharacteristic.WriteAsync(commandBytes.Skip(i).Take(length).ToArray());
-              if (!result) throw new CharacteristicWriteException(($"Error writing {length}"));
+              if (!result) throw new CharacteristicWriteException($"Error writing {length}");
               i += length;
             }
           }
