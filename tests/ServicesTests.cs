@@ -52,10 +52,10 @@ namespace Fabric.Tests
             {
                 Db = db,
                 Data = new DataService(
-                    new TimeCardDataService(new SQliteDBTimeCardProvider(db), new RemoteTimeCardProvider(urls, clock, session), update),
-                    new JobClockService(new SqlLiteLocalJobClockProvider(db)),
+                    new TimeCardDataService(new SqliteDbTimeCardProvider(db), new RemoteTimeCardProvider(urls, clock, session), update),
+                    new JobClockService(new SqliteLocalJobClockProvider(db)),
                     new EmployeeStateDataService(new RemoteEmployeeStateProvider(urls, clock, session), update),
-                    new JobClockSessionService(new SQliteJobClockSessionProvider(db)),
+                    new JobClockSessionService(new SqliteJobClockSessionProvider(db)),
                     new KeyTabService(new SqliteKeyTabProvider(db)),
                     new RemotePrivacyPolicyProvider(urls, clock, session),
                     new YelpService(new RemoteYelpProvider(settings), update),

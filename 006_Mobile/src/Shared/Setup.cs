@@ -61,11 +61,11 @@ namespace Mobile.Shared
 
 			// Local storage.
 			c.Register<ILocalUserSessionProvider, SqliteUserSessionProvider>();
-			c.Register<ILocalJobClockProvider, SqlLiteLocalJobClockProvider>();
-			c.Register<ILocalJobClockSessionProvider, SQliteJobClockSessionProvider>();
+			c.Register<ILocalJobClockProvider, SqliteLocalJobClockProvider>();
+			c.Register<ILocalJobClockSessionProvider, SqliteJobClockSessionProvider>();
 			c.Register<ILocalKeyTabProvider, SqliteKeyTabProvider>();
 			c.Register<ILocalScheduleProvider, SqliteScheduleProvider>();
-			c.Register<ILocalTimeCardProvider, SQliteDBTimeCardProvider>();
+			c.Register<ILocalTimeCardProvider, SqliteDbTimeCardProvider>();
 
 			// The web service.
 			c.Register<IRemoteTimeCardProvider, RemoteTimeCardProvider>();

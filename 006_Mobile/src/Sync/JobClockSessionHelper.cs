@@ -26,7 +26,7 @@ namespace Mobile.Sync
 			{
 				// Read records from old storage and write them to new storage, migrating schema if needed.
 				var db = Ioc.Container.Resolve<ISqliteDb>();
-				var newProvider = new SQliteJobClockSessionProvider(db);
+				var newProvider = new SqliteJobClockSessionProvider(db);
 				foreach (var record in oldProvider.Get())
 				{
 					newProvider.Add(record);

@@ -104,9 +104,9 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 	/// Returns only records whose serial matches exactly and which were issued at or before
 	/// issuedOn. An Issued equal to issuedOn is included.
 	/// </summary>
-	public IEnumerable<Fabric.Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial1, DateTime issuedOn)
+	public IEnumerable<Fabric.Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial, DateTime issuedOn)
 	{
-		return Find(ToExpression(serial1, issuedOn));
+		return Find(ToExpression(serial, issuedOn));
 	}
 
 	/// <summary>
@@ -126,10 +126,10 @@ public class LiteDbLocalJobClockProvider : BaseLocalDataProvider<Fabric.Model.Da
 		return (record => record.Serial.StartsWith(serial1, StringComparison.Ordinal) || record.Serial.StartsWith(serial2, StringComparison.Ordinal));
 	}
 	
-	private static System.Linq.Expressions.Expression<System.Func<Fabric.Model.DataObjects.JobClock, bool>> ToExpression(string serial1,
+	private static System.Linq.Expressions.Expression<System.Func<Fabric.Model.DataObjects.JobClock, bool>> ToExpression(string serial,
 																														DateTime issuedOn)
 	{
-		return (record => record.Serial == serial1 && record.Issued <= issuedOn);
+		return (record => record.Serial == serial && record.Issued <= issuedOn);
 	}
 }
 }

@@ -11,7 +11,7 @@ namespace Fabric.Services.Data.JobClock
 /// Stores job clocks as JobClockRecord rows through ISqliteDb. Log levels are read once, at type
 /// load.
 /// </summary>
-public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
+public class SqliteLocalJobClockProvider : ILocalJobClockProvider
 {
 	#region Log Aggregators
 
@@ -28,7 +28,7 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 
 	public ISqliteDb Db { get; }
 
-	public SqlLiteLocalJobClockProvider(ISqliteDb db)
+	public SqliteLocalJobClockProvider(ISqliteDb db)
 	{
 		Db = db;
 	}
@@ -82,10 +82,10 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 		{
 			// All rows for the location are deleted before any insert. Doing it in the other order
 			// would delete the new rows as well.
-			var num = Db.Delete<JobClockRecord>(jc => jc.LocationId == location);
-			if (IsDebugEnabled && num > 0)
+			var deleted = Db.Delete<JobClockRecord>(jc => jc.LocationId == location);
+			if (IsDebugEnabled && deleted > 0)
 			{
-				LogHost.Default.Debug($"{LogTag}:Deleted: {num} JobClocks for {location}");
+				LogHost.Default.Debug($"{LogTag}:Deleted: {deleted} JobClocks for {location}");
 			}
 		}
 
@@ -110,16 +110,16 @@ public class SqlLiteLocalJobClockProvider : ILocalJobClockProvider
 		return (record => record.Serial.StartsWith(serial1) || record.Serial.StartsWith(serial2));
 	}
 
-	private static System.Linq.Expressions.Expression<Func<JobClockRecord, bool>> ToExpression(string serial1,
+	private static System.Linq.Expressions.Expression<Func<JobClockRecord, bool>> ToExpression(string serial,
 																								DateTime issuedOn)
 	{
-		return (record => record.Serial == serial1 && record.Issued <= issuedOn);
+		return (record => record.Serial == serial && record.Issued <= issuedOn);
 	}
 
-	public IEnumerable<Fabric.Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial1, DateTime issuedOn)
+	public IEnumerable<Fabric.Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial, DateTime issuedOn)
 	{
 		// The result is lazy, so each enumeration runs the query again.
-		return Db.Select(ToExpression(serial1, issuedOn)).Select(jcr => jcr.Value);
+		return Db.Select(ToExpression(serial, issuedOn)).Select(jcr => jcr.Value);
 	}
 
 	public IEnumerable<Fabric.Model.DataObjects.JobClock> FindByEitherSerial(string serial1, string serial2)

@@ -35,13 +35,10 @@ namespace Fabric.Services.Data.Punch
                             BaseAddress = _apiUrlService.ResolveUrl()
                         });
 
-                        var idTRansaction = Guid.NewGuid();
-                        var dateTime = DateTime.Now;
                         // First throws when the request has no entries, so an empty batch fails
                         // here before any punch is built.
                         var employeeId = request.GetEntries().First().EmployeeId;
                         var breakCostCodeId = System.Guid.Parse("3e7ce3dd-ca59-4878-840b-fca2abb43411");
-                        var stringCompare = string.Empty;
 
                         // Create a punch for the start and the stop of each entry
                         var punchList = new List<PunchCreate>();
@@ -92,8 +89,6 @@ namespace Fabric.Services.Data.Punch
                                 endDate = request.GetEntries().Max(s => s.Stop != DateTime.MinValue ? s.Stop : s.Start).ToString("yyyy-MM-dd"),                              
                                 creates = punchList
                             };
-
-                            var json = JsonConvert.SerializeObject(punchRequest);
 
                             // Posts under the signed-in session's company and employee.
                             await apiClient.PostTimeRecordTra2(auth, _sessionService.CurrentSession.CompanyId, _sessionService.CurrentSession.EmployeeId, punchRequest, true);    

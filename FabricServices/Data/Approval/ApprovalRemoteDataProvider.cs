@@ -45,8 +45,7 @@ namespace Fabric.Services.Data.Approval
                 var companyId = _sessionService.CurrentSession.CompanyId;
                 // The pay period enum is sent as its integer value, which is the offset the server
                 // expects.
-                var request = await api.TimeCardSummary(auth, companyId, userId, employeeId, (int)payPeriod);
-                return request;
+                return await api.TimeCardSummary(auth, companyId, userId, employeeId, (int)payPeriod);
             });
 
         }

@@ -12,7 +12,7 @@ namespace Fabric.Services.Data.Session
     {
         public JobClockSessionRecord(){}
 
-        public JobClockSessionRecord(Model.DataObjects.Session timeCard) : base(timeCard){}
+        public JobClockSessionRecord(Model.DataObjects.Session session) : base(session){}
 
         /// <summary>
         /// A missing value gives default values for these columns.

@@ -12,7 +12,7 @@ namespace Fabric.Services.JobClock
         /// <summary>
         /// Only job clocks issued before issuedOn are returned.
         /// </summary>
-        IEnumerable<Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial1, DateTime issuedOn);
+        IEnumerable<Model.DataObjects.JobClock> FindBySerialIfIssuedBefore(string serial, DateTime issuedOn);
         /// <summary>
         /// Matches a job clock on either of the two serials.
         /// </summary>

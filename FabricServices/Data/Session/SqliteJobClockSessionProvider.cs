@@ -10,11 +10,11 @@ namespace Fabric.Services.Data.Session
     /// <summary>
     /// SQLite-backed version of the session provider, storing each session as a JSON record.
     /// </summary>
-    public class SQliteJobClockSessionProvider: Fabric.Services.Session.ILocalJobClockSessionProvider
+    public class SqliteJobClockSessionProvider: Fabric.Services.Session.ILocalJobClockSessionProvider
     {
         public ISqliteDb Db { get; set; }
 
-        public SQliteJobClockSessionProvider(ISqliteDb db)
+        public SqliteJobClockSessionProvider(ISqliteDb db)
         {
             this.Db = db;
         }

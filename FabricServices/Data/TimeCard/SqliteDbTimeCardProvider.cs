@@ -6,11 +6,11 @@ using Fabric.Services.TimeCard;
 
 namespace Fabric.Services.Data.TimeCard
 {
-    public class SQliteDBTimeCardProvider : ILocalTimeCardProvider
+    public class SqliteDbTimeCardProvider : ILocalTimeCardProvider
     {
         public ISqliteDb Db { get; set; }
 
-        public SQliteDBTimeCardProvider(ISqliteDb db) => Db = db;
+        public SqliteDbTimeCardProvider(ISqliteDb db) => Db = db;
 
         public void Remove(Guid employeeId) => Db.Delete<TimeCardRecord>(r => r.EmployeeId == employeeId);
 

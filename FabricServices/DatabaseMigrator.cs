@@ -22,10 +22,10 @@ namespace Fabric.Services
 
             try
             {
-                var sqlitedb = new SQliteJobClockSessionProvider(sqliteDb);
+                var sqliteProvider = new SqliteJobClockSessionProvider(sqliteDb);
 
                 foreach (Fabric.Model.DataObjects.Session session in liteDb.Get())
-                    sqlitedb.Add(session);
+                    sqliteProvider.Add(session);
 
                 LogHost.Default.Error("DBMG:Deleting " + liteDb.DatabasePath);
                 File.Delete(liteDb.DatabasePath);
