@@ -273,27 +273,27 @@ namespace Mobile.AndroidOS.Views
             // The sign-in server group uses a separate command with parameters 20 to 25. Tapping
             // here does not change SelectedApiIndex.
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerProductionButton,
                 Observable.Return(20)));
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerStagingButton,
                 Observable.Return(21)));
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerQA1Button,
                 Observable.Return(22)));
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerQA2Button,
                 Observable.Return(23)));
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerQA3Button,
                 Observable.Return(24)));
             this.B(this.BindCommand(this.ViewModel,
-                vm => vm.IdentityServierEnvIndexChangedCommand,
+                vm => vm.IdentityServerEnvIndexChangedCommand,
                 v => v.IdentityServerOtherButton,
                 Observable.Return(25)));
 

@@ -92,13 +92,13 @@ namespace Fabric.ViewModels
                 var spanish = _userSettings.GetString("approvalMessageEs", null);
                 var french = _userSettings.GetString("approvalMessageFr", null);
 
-                // Language 1 picks Spanish and 2 picks French, each only when that text is
-                // non-blank; otherwise the English text stays, even if it is null.
-                if (lang == 1 && !string.IsNullOrWhiteSpace(spanish))
+                // Spanish and French are each picked only when that text is non-blank; otherwise
+                // the English text stays, even if it is null.
+                if (lang == (int)LocalizationConstants.Language.SPANISH && !string.IsNullOrWhiteSpace(spanish))
                 {
                     message = spanish;
                 }
-                else if (lang == 2 && !string.IsNullOrWhiteSpace(french))
+                else if (lang == (int)LocalizationConstants.Language.FRENCH && !string.IsNullOrWhiteSpace(french))
                 {
                     message = french;
                 }

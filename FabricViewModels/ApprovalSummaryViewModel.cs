@@ -670,10 +670,9 @@ namespace Fabric.ViewModels
             var messageEs = _userSettings.GetString("approvalMessageEs", null);
             var messageFr = _userSettings.GetString("approvalMessageFr", null);
 
-            // 1 = Spanish, 2 = French
-            if (siteLanguage == 1 && !string.IsNullOrWhiteSpace(messageEs))
+            if (siteLanguage == (int)LocalizationConstants.Language.SPANISH && !string.IsNullOrWhiteSpace(messageEs))
                 message = messageEs;
-            else if (siteLanguage == 2 && !string.IsNullOrWhiteSpace(messageFr))
+            else if (siteLanguage == (int)LocalizationConstants.Language.FRENCH && !string.IsNullOrWhiteSpace(messageFr))
                 message = messageFr;
 
             return new ApprovalMessageCommandItem

@@ -143,7 +143,7 @@ namespace Fabric.ViewModels
         public bool IsIdentityTextEditable { get => _isIdentityTextEditable; set => this.RaiseAndSetIfChanged(ref _isIdentityTextEditable, value); }
 
         public RelayCommand<int> IndexChangedCommand { get; set; }
-        public RelayCommand<int> IdentityServierEnvIndexChangedCommand { get; set; }
+        public RelayCommand<int> IdentityServerEnvIndexChangedCommand { get; set; }
 
         public static double ValueChangeWaitTimeMs { get { return 800; } }
         
@@ -161,7 +161,7 @@ namespace Fabric.ViewModels
 
             Title = "Cloud Settings";
             IndexChangedCommand = new RelayCommand<int>(IndexChanged);
-            IdentityServierEnvIndexChangedCommand = new RelayCommand<int>(IdentityServerIndexChanged);
+            IdentityServerEnvIndexChangedCommand = new RelayCommand<int>(IdentityServerIndexChanged);
 
             _connectApiUrl = string.Empty;
             _cloudServiceUrl = string.Empty;
