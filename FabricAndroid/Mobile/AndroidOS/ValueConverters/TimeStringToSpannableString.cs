@@ -1,5 +1,5 @@
 using System;
-using System.Text.RegularExpressions;
+using System.Linq;
 
 using Android.Text;
 using Android.Text.Style;
@@ -9,23 +9,9 @@ using Splat;
 
 namespace Mobile.AndroidOS.ValueConverters
 {
-    public class RegexSuffixSpanConverter : IBindingTypeConverter, IEnableLogger
+    public class TimeStringToSpannableString : IBindingTypeConverter, IEnableLogger
     {
-        public RegexSuffixSpanConverter(string regex, CharacterStyle span)
-        {
-            _regex = new Regex(regex, RegexOptions.Compiled);
-            _span = span;
-        }
-
-        #region Fields
-
-        private Regex _regex;
-
-        private CharacterStyle _span;
-
-        #endregion
-
-        #region Methods
+        private static readonly string[] AMPM = new[] { "am", "pm" };
 
         public int GetAffinityForObjects(Type fromType, Type toType)
         {
@@ -43,17 +29,17 @@ namespace Mobile.AndroidOS.ValueConverters
             {
                 var stringFrom = (string)from;
 
-                if (string.IsNullOrWhiteSpace(stringFrom))
+                if (stringFrom == null)
                 {
-                    result = new SpannableStringBuilder();
-                    return true;
+                    result = string.Empty;
+                    return false;
                 }
 
-                var match = _regex.Match(stringFrom);
+                var s = new string(stringFrom.TakeLast(2).ToArray()).ToLower();
 
-                if (match.Success && stringFrom.Length > match.Length)
+                if (AMPM.Contains(s))
                 {
-                    result = SetTextViewFormatted(match.Length, stringFrom, _span);
+                    result = SetTextViewFormatted(2, stringFrom);
                     return true;
                 }
                 else
@@ -70,7 +56,7 @@ namespace Mobile.AndroidOS.ValueConverters
             }
         }
 
-        private static SpannableStringBuilder SetTextViewFormatted(int suffixLength, string s, CharacterStyle span)
+        private static SpannableStringBuilder SetTextViewFormatted(int suffixLength, string s)
         {
             if (s == null)
             {
@@ -79,19 +65,17 @@ namespace Mobile.AndroidOS.ValueConverters
 
             suffixLength += 1;
 
-            //set the spned text
+            //set the spanned text
             var spanText = new SpannableStringBuilder();
             spanText.Append(s.Substring(0, s.Length - suffixLength));
 
             //set for span
-            var span1 = new SpannableString(s.Substring(s.Length - suffixLength, suffixLength));
-            span1.SetSpan(span, 0, suffixLength, 0);
+            var suffixSpan = new SpannableString(s.Substring(s.Length - suffixLength, suffixLength));
+            suffixSpan.SetSpan(new RelativeSizeSpan(0.5f), 0, suffixLength, 0);
 
-            spanText.Append(span1);
+            spanText.Append(suffixSpan);
 
             return spanText;
         }
-
-        #endregion
     }
 }

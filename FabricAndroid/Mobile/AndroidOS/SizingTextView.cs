@@ -101,8 +101,6 @@ namespace Mobile.AndroidOS
         private void AdjustTextSize(string text)
         {
             RectF box = new RectF();
-            var topPadding = PaddingTop;
-            var bottomPadding = PaddingBottom;
             int boxHeight = MeasuredHeight - CompoundPaddingBottom - CompoundPaddingTop;
             int boxWidth = MeasuredWidth - CompoundPaddingLeft - CompoundPaddingRight;
 

@@ -32,7 +32,7 @@ namespace Mobile.AndroidOS.Services
 
             // A network counts when it reports the Internet capability; a null capabilities result
             // counts as no access.
-            return networkInfos.Any(n => manager.GetNetworkCapabilities(n)?.HasCapability(NetCapability.Internet) == true); ;
+            return networkInfos.Any(n => manager.GetNetworkCapabilities(n)?.HasCapability(NetCapability.Internet) == true);
         }
     }
 }

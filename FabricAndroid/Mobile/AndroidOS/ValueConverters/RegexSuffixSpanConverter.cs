@@ -1,5 +1,5 @@
 using System;
-using System.Linq;
+using System.Text.RegularExpressions;
 
 using Android.Text;
 using Android.Text.Style;
@@ -9,9 +9,23 @@ using Splat;
 
 namespace Mobile.AndroidOS.ValueConverters
 {
-    public class TimeStringToSpannableString : IBindingTypeConverter, IEnableLogger
+    public class RegexSuffixSpanConverter : IBindingTypeConverter, IEnableLogger
     {
-        private static readonly string[] AMPM = new[] { "am", "pm" };
+        public RegexSuffixSpanConverter(string regex, CharacterStyle span)
+        {
+            _regex = new Regex(regex, RegexOptions.Compiled);
+            _span = span;
+        }
+
+        #region Fields
+
+        private Regex _regex;
+
+        private CharacterStyle _span;
+
+        #endregion
+
+        #region Methods
 
         public int GetAffinityForObjects(Type fromType, Type toType)
         {
@@ -29,17 +43,17 @@ namespace Mobile.AndroidOS.ValueConverters
             {
                 var stringFrom = (string)from;
 
-                if (stringFrom == null)
+                if (string.IsNullOrWhiteSpace(stringFrom))
                 {
-                    result = string.Empty;
-                    return false;
+                    result = new SpannableStringBuilder();
+                    return true;
                 }
 
-                var s = new string(stringFrom.TakeLast(2).ToArray()).ToLower();
+                var match = _regex.Match(stringFrom);
 
-                if (AMPM.Contains(s))
+                if (match.Success && stringFrom.Length > match.Length)
                 {
-                    result = SetTextViewFormatted(2, stringFrom);
+                    result = SetTextViewFormatted(match.Length, stringFrom, _span);
                     return true;
                 }
                 else
@@ -56,7 +70,7 @@ namespace Mobile.AndroidOS.ValueConverters
             }
         }
 
-        private static SpannableStringBuilder SetTextViewFormatted(int suffixLength, string s)
+        private static SpannableStringBuilder SetTextViewFormatted(int suffixLength, string s, CharacterStyle span)
         {
             if (s == null)
             {
@@ -65,17 +79,19 @@ namespace Mobile.AndroidOS.ValueConverters
 
             suffixLength += 1;
 
-            //set the spned text
+            //set the spanned text
             var spanText = new SpannableStringBuilder();
             spanText.Append(s.Substring(0, s.Length - suffixLength));
 
             //set for span
-            var span1 = new SpannableString(s.Substring(s.Length - suffixLength, suffixLength));
-            span1.SetSpan(new RelativeSizeSpan(0.5f), 0, suffixLength, 0);
+            var suffixSpan = new SpannableString(s.Substring(s.Length - suffixLength, suffixLength));
+            suffixSpan.SetSpan(span, 0, suffixLength, 0);
 
-            spanText.Append(span1);
+            spanText.Append(suffixSpan);
 
             return spanText;
         }
+
+        #endregion
     }
 }

@@ -9,7 +9,6 @@ using Android.Util;
 using Android.Views;
 using Fabric.Extensions;
 using Fabric.Services;
-using AppV = Android.App.Application;
 
 namespace Mobile.AndroidOS.Services
 {
@@ -28,18 +27,18 @@ namespace Mobile.AndroidOS.Services
         /// </summary>
         public DeviceInfoService()
         {
-            var p = AppV.Context.PackageManager.GetPackageInfo(AppV.Context.PackageName, 0);
+            var p = Application.Context.PackageManager.GetPackageInfo(Application.Context.PackageName, 0);
             // Version.Parse throws if the package's version name is not in dotted numeric form.
             AppVersion = Version.Parse(p.VersionName);
             Platform = DevicePlatform.Android;
             Name = Android.OS.Build.Device;
-            var bmgr = (BatteryManager)AppV.Context.GetSystemService(Context.BatteryService);
+            var bmgr = (BatteryManager)Application.Context.GetSystemService(Context.BatteryService);
             // Capacity is a percentage from 0 to 100; 0 is also used when the battery service is
             // missing.
             BatteryLevel = bmgr != null ? bmgr.GetIntProperty((int)BatteryProperty.Capacity) : 0;
             OperatingSystemVersion = Android.OS.Build.VERSION.Release;
 
-            IWindowManager windowManager = AppV.Context.ApplicationContext.GetSystemService(Context.WindowService).JavaCast<IWindowManager>();
+            IWindowManager windowManager = Application.Context.ApplicationContext.GetSystemService(Context.WindowService).JavaCast<IWindowManager>();
             var metrics = new DisplayMetrics();
             // Metrics come from the default display, so the size is in physical pixels.
             windowManager.DefaultDisplay.GetMetrics(metrics);
