@@ -276,7 +276,7 @@ namespace Mobile.AndroidOS.Views
 
             // show ok or failed state animated
 
-            Animation animation1 = new AlphaAnimation( 0f, 1f ) { Duration = 1000 };
+            Animation fadeInAnimation = new AlphaAnimation( 0f, 1f ) { Duration = 1000 };
 
             var scaleAnimation = new ScaleAnimation( 0f, 1f, 0f, 1f, Dimension.RelativeToSelf, 0.5f, Dimension.RelativeToSelf, 0.5f )
             {
@@ -286,14 +286,14 @@ namespace Mobile.AndroidOS.Views
             };
 
             var animationSet = new AnimationSet( true );
-            animationSet.AddAnimation( animation1 );
+            animationSet.AddAnimation( fadeInAnimation );
             animationSet.AddAnimation( scaleAnimation );
             // The overlay is removed and cleared only here, after the check-mark animation ends,
             // so IsBusyViewVisible stays true until then.
             animationSet.AnimationEnd += (sender, e) =>
             {
-                var rootView1 = (ViewGroup)View.RootView;
-                rootView1.RemoveView(_busyView);
+                var rootView = (ViewGroup)View.RootView;
+                rootView.RemoveView(_busyView);
                 completion?.Invoke(true);
                 _busyView = null;
             };

@@ -133,16 +133,16 @@ namespace Mobile.AndroidOS.Views
             // The order of entries matters because the first match wins. Pressed comes before
             // enabled because a pressed button is also enabled, and the wildcard disabled entry
             // comes last.
-            goButtonBackground.AddState(StatePressed, new StopGoDrawable(1, GreenPressed));
-            goButtonBackground.AddState(StateNormal, new StopGoDrawable(1, GreenNormal));
-            goButtonBackground.AddState(StateDisabled, new StopGoDrawable(1, GreenDisabled));
+            goButtonBackground.AddState(StatePressed, new StopGoDrawable(StopGoDrawable.ShapeTypeCircle, GreenPressed));
+            goButtonBackground.AddState(StateNormal, new StopGoDrawable(StopGoDrawable.ShapeTypeCircle, GreenNormal));
+            goButtonBackground.AddState(StateDisabled, new StopGoDrawable(StopGoDrawable.ShapeTypeCircle, GreenDisabled));
             GoButtonTextView.Background = goButtonBackground;
             GoButtonTextView.Clickable = true;
 
             var stateListDrawable = new StateListDrawable();
-            stateListDrawable.AddState(StatePressed, new StopGoDrawable(2, RedPressed));
-            stateListDrawable.AddState(StateNormal, new StopGoDrawable(2, RedNormal));
-            stateListDrawable.AddState(StateDisabled, new StopGoDrawable(2, RedDisabled));
+            stateListDrawable.AddState(StatePressed, new StopGoDrawable(StopGoDrawable.ShapeTypeOctagon, RedPressed));
+            stateListDrawable.AddState(StateNormal, new StopGoDrawable(StopGoDrawable.ShapeTypeOctagon, RedNormal));
+            stateListDrawable.AddState(StateDisabled, new StopGoDrawable(StopGoDrawable.ShapeTypeOctagon, RedDisabled));
             StopButtonTextView.Background = stateListDrawable;
             StopButtonTextView.Clickable = true;
 

@@ -74,8 +74,7 @@ namespace Mobile.Logging
 			using (await _lock.LockAsync())
 			{
 				var file = await folder.GetFileAsync(_fileName);
-				var fileText = await file.ReadAllTextAsync();
-				return fileText;
+				return await file.ReadAllTextAsync();
 			}
 		}
 

@@ -66,10 +66,6 @@ namespace Mobile.AndroidOS.Views
 
             RecyclerView = view.FindViewById<RecyclerView>(Resource.Id.RecyclerView);
 
-            // spacing and minCardWidth are read but not used by the linear layout below.
-            var spacing = Resources.GetDimensionPixelSize(Resource.Dimension.recycler_view_card_space);
-            var minCardWidth = Resources.GetDimensionPixelSize(Resource.Dimension.min_card_width);
-
             var layoutManager = new LinearLayoutManager(Context);
             // The divider takes its direction from the layout manager, which is vertical by
             // default.

@@ -66,15 +66,15 @@ namespace Mobile.AndroidOS.Views
             // DrawingCaptureView.OnTouchEvent still receives every event.
             SignatureView.Touch += (v, e) =>
             {
-                var view1 = (View) v;
+                var view = (View) v;
                 
-                view1.Parent.RequestDisallowInterceptTouchEvent (true);
+                view.Parent.RequestDisallowInterceptTouchEvent (true);
                 // The mask drops the pointer-index bits, so Up is recognised whatever pointer
                 // index the event carries.
                 var action = e.Event.Action & MotionEventActions.Mask; 
                 if (action == MotionEventActions.Up) 
                 {
-                    view1.Parent.RequestDisallowInterceptTouchEvent (false);
+                    view.Parent.RequestDisallowInterceptTouchEvent (false);
                 }
 
                 e.Handled = false;

@@ -8,7 +8,7 @@ namespace Mobile.AndroidOS.Utils
         {
             // Java Date.Time is milliseconds since the Unix epoch in UTC.
             DateTime result = new DateTime(1970, 1, 1);
-            result = result.AddMilliseconds((double)date.Time);
+            result = result.AddMilliseconds(date.Time);
             // The value's Kind is Unspecified, so ToLocalTime treats it as UTC.
             return result.ToLocalTime();
         }
